@@ -1,0 +1,177 @@
+using OBREREN.FocalMechanism.Model;
+using System;
+using System.Linq;
+
+namespace OBREREN.FocalMechanism.Core
+{
+    /// <summary>
+    /// Searches for a single line that separates the two groups, tried over directions 0..179
+    /// degrees.
+    /// </summary>
+    public class LineFactory : Factory
+    {
+        public LineFactory(FmGrid g) : base(g)
+        {
+            firstAngle = -1;
+            lastAngle = -1;
+            distanceArray = new double?[180];
+            angle = -1;
+        }
+
+        public int firstAngle { get; set; }
+        public int lastAngle { get; set; }
+        public double?[] distanceArray { get; set; }
+        public int angle { get; set; }
+        public double maxDis { get; set; }
+
+        public ComputationResult generateResult(FMMap map)
+        {
+            ComputationResult result = null;
+
+            Line line = computeLine(map);
+
+            if (line != null)
+            {
+                result = new ComputationResult();
+                result.graph = line;
+                // Direction is the line angle turned by 90 degrees, kept within 0..179.
+                result.Direction = line.angle < 90 ? line.angle + 90 : line.angle - 90;
+                result.FocalType = OBREREN.Models.FocalMechanismType.FMC_FAULT_TYPE_DIP_SLIP;
+                map.T = OBREREN.Models.FocalMechanismType.FMC_FAULT_TYPE_DIP_SLIP;
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// 计算纯粹线型的震源机制解，线方向、线坐标、线两端坐标
+        /// </summary>
+        /// <param name="map"></param>
+        /// <returns></returns>
+        private Line computeLine(FMMap map)
+        {
+            #region 两种特殊情况：任意空值，返回null
+            // A split needs stations in both groups.
+            if (map.posStation.Count == 0 || map.negStation.Count == 0)
+            {
+                return null;
+            }
+            #endregion
+            else
+            {
+                #region 根据两型测站分类情况，对180度方向线逐条处理，压哨正断
+                //线方向：0-179度，共180个方向。
+                //某方向上两型测站无法被一条线分开时，此方向的值保持为null。
+                for (int i = 0; i < 180; i++)
+                {
+                    // Despite the names, xf1_max and xf2_min are the largest and smallest
+                    // positive-group offsets, and xf2_max and xf1_min are the same for the
+                    // negative group.
+                    double xf1_max = Int32.MinValue;
+                    double xf2_min = Int32.MaxValue;
+
+                    for (int j = 0; j < map.posStation.Count; j++)
+                    {
+                        int idx = grid.StationList.ToList().FindIndex(fi => fi.Name == map.posStation[j]);
+                        if (idx == -1) continue;
+                        xf1_max = Math.Max(xf1_max, grid.distance[i, idx]);
+                        xf2_min = Math.Min(xf2_min, grid.distance[i, idx]);
+                    }
+
+                    double xf2_max = Int32.MinValue;
+                    double xf1_min = Int32.MaxValue;
+
+                    for (int j = 0; j < map.negStation.Count; j++)
+                    {
+                        int idx = grid.StationList.ToList().FindIndex(fi => fi.Name == map.negStation[j]);
+                        if (idx == -1) continue;
+                        xf2_max = Math.Max(xf2_max, grid.distance[i, idx]);
+                        xf1_min = Math.Min(xf1_min, grid.distance[i, idx]);
+                    }
+
+                    // Positive group entirely below the negative group along this direction.
+                    if (xf1_max <= xf1_min)
+                    {
+                        if (xf1_min - xf1_max > maxDis)
+                        {
+                            // maxDis starts at 0 and grows only on a strictly wider gap, so a
+                            // zero-width split never sets angle.
+                            maxDis = xf1_min - xf1_max;
+                            angle = i;
+                        }
+                        // Stores the mid-gap offset. Example: max 2 and min 6 give 4.
+                        distanceArray[i] = (xf1_min - xf1_max) / 2 + xf1_max;
+                    }
+                    // The reverse order; it overwrites the stored value when both orders hold.
+                    if (xf2_min >= xf2_max)
+                    {
+                        if (xf2_min - xf2_max > maxDis)
+                        {
+                            maxDis = xf2_min - xf2_max;
+                            angle = i;
+                        }
+                        distanceArray[i] = (xf2_min - xf2_max) / 2 + xf2_max;
+                    }
+                }
+                #endregion
+                #region 根据正断旋转角度及测站旋转角度计算得到每个角度上符合认定范围的线方向与最远距离点值
+                // With a single station in one group, the direction with the widest gap is used.
+                if (map.posStation.Count == 1 || map.negStation.Count == 1)
+                {
+                    if (angle == -1 || !distanceArray[angle].HasValue)
+                        return null;
+
+                    return new Line(angle, distanceArray[angle].Value);
+                }
+                else
+                {
+                    return GetMulPoints();
+                }
+                #endregion
+            }
+        }
+
+        /// <summary>
+        /// 获取多点情况下的线方向
+        /// </summary>
+        /// <returns></returns>
+        public Line GetMulPoints()
+        {
+            // Marks where runs of valid directions start and end within 1..178; when several runs
+            // exist, the last start and the last end found are kept.
+            for (int i = 1; i < 179; i++)
+            {
+                if (distanceArray[i].HasValue && !distanceArray[i - 1].HasValue)
+                    firstAngle = i;
+                if (distanceArray[i].HasValue && !distanceArray[i + 1].HasValue)
+                    lastAngle = i;
+            }
+
+            if (firstAngle < 0 && lastAngle < 0)
+                return null;
+
+            // Handles runs that touch the 0 or 179 ends of the range.
+            if (distanceArray[0].HasValue && !distanceArray[179].HasValue)
+                firstAngle = 0;
+            if (distanceArray[179].HasValue && !distanceArray[0].HasValue)
+                lastAngle = 179;
+
+            // A run that wraps past 179 is unrolled by adding 180, so its midpoint is still
+            // correct. Example: first 170 and last 10 give 190, so 180, which folds to 0.
+            if (firstAngle > lastAngle)
+            {
+                lastAngle += 180;
+            }
+
+            int ret = (firstAngle + lastAngle) / 2;
+            if (ret >= 180)
+                ret -= 180;
+
+            if (!distanceArray[ret].HasValue)
+                return null;
+
+            return new Line(ret, distanceArray[ret].Value);
+
+        }
+    }
+}
