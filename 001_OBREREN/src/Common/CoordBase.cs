@@ -5,6 +5,15 @@ namespace OBREREN.Common
     public class CoordBase
     {
         /// <summary>
+        /// 测深（沿井轨迹的深度）
+        /// </summary>
+        public float MD;
+        /// <summary>
+        /// 三维坐标
+        /// </summary>
+        public double X, Y, Z;
+
+        /// <summary>
         /// 转换JoinName为数据库表名：“/”换成“_”
         /// </summary>
         /// <param name="str">地层组合名</param>

@@ -9,7 +9,7 @@ using System.Text;
 
 namespace OBREREN.Services
 {
-    public class EventFileService : IMMEventDataService
+    public class EventFileService
     {
         public void AddMmEvents(string file, ProjectFile proj, int wellIndex)
         {

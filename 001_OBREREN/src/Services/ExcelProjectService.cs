@@ -11,7 +11,7 @@ namespace OBREREN.Services
     /// <summary>
     /// excel工程文件管理服务
     /// </summary>
-    public class ExcelProjectService : IMMProjectService
+    public class ExcelProjectService
     {
         public ProjectFile projectFile = null;
         /// <summary>
