@@ -68,19 +68,19 @@ namespace OBREREN.Common
         {
             List<int> listEvents = new List<int>();
 
-            // For example, a last event at second 125 with statSec 60 gives 2 buckets, and the
-            // remainder bumps this to 3.
+            // For example, a last event at second 125 with statSec 60 gives 2 full buckets, and one
+            // more holds the last event, so 3; a last event at second 60 gives 2.
             int totalTime = events[events.Count - 1].Second / statSec;
             // 防止完全记录的分钟被去掉了
-            if (events[events.Count - 1].Second % statSec != 0)
+            if (events[events.Count - 1].Second % statSec >= 0)
             {
                 totalTime++;
             }
             for (int i = 1; i < totalTime + 1; i++)
             {
-                // Both bounds are strict, so an event that falls exactly on a bucket boundary,
-                // such as second 60, is not counted in any bucket.
-                int thisTimeEventsCount = events.FindAll(es => es.Second > (i - 1) * statSec && es.Second < i * statSec).Count;
+                // A bucket holds its start second and not its end, so an event on a boundary, such
+                // as second 60, is counted in the later bucket.
+                int thisTimeEventsCount = events.FindAll(es => es.Second >= (i - 1) * statSec && es.Second < i * statSec).Count;
                 listEvents.Add(thisTimeEventsCount);
             }
             return listEvents;
@@ -100,7 +100,7 @@ namespace OBREREN.Common
 
             string realNumberString = @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$";
 
-            string intNumberString = @"^([-]|[0-9])[0-9]*$";
+            string intNumberString = @"^[-]?[0-9]+$";
 
             // The real pattern needs a trailing digit. For example "-1.5", ".5" and "12" pass,
             // while "5." and "-" fail.

@@ -46,7 +46,7 @@ namespace OBREREN.Services
                     // including directory names.
                     if (file.Contains("all"))//任务一涵盖所有事件一次性读取
                     {
-                        var eves = ReadAllEventData(file, proj);
+                        proj.wells[wellIndex].monitoringTasks[0].MmEventList = ReadAllEventData(file, proj);
                     }
                     else
                     {
@@ -79,7 +79,7 @@ namespace OBREREN.Services
                 return;
             // When the fifth field contains '.', it is read as a time, so each line starts with
             // one leading field before X, Y, Z. Otherwise X, Y, Z come first and the fifth and
-            // sixth fields of the first line hold the task and layer ids.
+            // sixth fields of the first line hold the layer and task ids.
             if (firstLine[4].Contains("."))//开头是时间
             {
                 int li = li = int.Parse(firstLine[0]);
@@ -144,8 +144,8 @@ namespace OBREREN.Services
             }
             else
             {
-                int mi = int.Parse(firstLine[4]);
-                int li = int.Parse(firstLine[5]);
+                int li = int.Parse(firstLine[4]);
+                int mi = int.Parse(firstLine[5]);
                 var moni = projectFile.wells[wellIndex].monitoringTasks.Find(mil => mil.MoniID == mi && mil.LayerID == li);
                 moni.MmEventList = new List<MmEvent>();
                 for (int i = 0; i < pinArr.Length; i++)
@@ -349,12 +349,12 @@ namespace OBREREN.Services
             {
                 string nStr = GetPMStr(me);
                 // Each line holds X, Y, Z at one decimal, the time as Second "." Millisecond, the
-                // layer and task ids, the two errors, Cnt, and then the phase pairs. Millisecond
+                // layer and task ids, the two errors, RMS, Cnt, and then the phase pairs. Millisecond
                 // is written without zero padding, so 12 s 50 ms becomes "12.50".
                 sw.WriteLine(Math.Round(me.X, 1).ToString() + "\t" + Math.Round(me.Y, 1).ToString() + "\t" + Math.Round(me.Z, 1).ToString()
                         + "\t" + me.Second.ToString() + "." + me.Millisecond.ToString()
                         + "\t" + moni.LayerID.ToString() + "\t" + moni.MoniID.ToString()
-                        + "\t" + me.HoriError.ToString() + "\t" + me.VertError.ToString() + "\t" + me.Cnt.ToString() + nStr);
+                        + "\t" + me.HoriError.ToString() + "\t" + me.VertError.ToString() + "\t" + me.RMS.ToString() + "\t" + me.Cnt.ToString() + nStr);
             }
             sw.Close();
         }

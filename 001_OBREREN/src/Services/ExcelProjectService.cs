@@ -273,8 +273,8 @@ namespace OBREREN.Services
         public void AddWellVelocityModel(DataTable dataTable, Well well)
         {
             well.VelModel = new WellVelocityModel();
-            // Rows[0].ToString() gives the DataRow type name, not a cell value.
-            well.VelModel.UseWellName = dataTable.Rows[0].ToString();
+            // The first row's first cell names the well whose model is used.
+            well.VelModel.UseWellName = dataTable.Rows[0][0].ToString();
             //速度模型表头是从第二行开始出现数据
             well.VelModel.VmList = new List<VelModel>();
             // Row 0 is the header/well-name row, so model rows start at 1.
@@ -440,12 +440,13 @@ namespace OBREREN.Services
                     }
 
                 }
+                projectFile.wells[wellIndex].monitoringTasks.Find(mt => mt.MoniID == moniCurve.MoniId).moniCurve = moniCurve;
             }
         }
 
         /// <summary>
         /// Builds the curve settings for each sheet, and the sheet name must be an integer. It
-        /// replaces the task's moniCurve with an empty one each time. A moniId with no matching
+        /// replaces the task's moniCurve with the sheet's settings each time. A moniId with no matching
         /// task makes soncellMonitor null and throws.
         /// </summary>
         public void ReadFraCurveFromExcel(string file, FracCurveConfig fracCurveConfig, ProjectFile proj, int wellIndex, int layerId, int moniId)
@@ -458,7 +459,7 @@ namespace OBREREN.Services
                 MoniCurve moniCurve = new MoniCurve();
                 moniCurve.MoniId = int.Parse(dataTables[tableIndex].TableName);
                 MonitoringTask soncellMonitor = proj.wells[wellIndex].monitoringTasks.Find(mt => mt.MoniID == moniId);
-                soncellMonitor.moniCurve = new MoniCurve();
+                soncellMonitor.moniCurve = moniCurve;
                 // The copies drop sub-second parts of the task times.
                 DateTime moniStarttime = new DateTime(soncellMonitor.StartTime.Year, soncellMonitor.StartTime.Month, soncellMonitor.StartTime.Day,
                     soncellMonitor.StartTime.Hour, soncellMonitor.StartTime.Minute, soncellMonitor.StartTime.Second);
@@ -689,7 +690,7 @@ namespace OBREREN.Services
             // unlike the per-well overload.
             DataTable dataTable = ExcelHelper.ExcelToDataTable(file, "速度模型", true);
             proFile.wells[wellIndex].VelModel = new WellVelocityModel();
-            proFile.wells[wellIndex].VelModel.UseWellName = dataTable.Rows[0].ToString();
+            proFile.wells[wellIndex].VelModel.UseWellName = dataTable.Rows[0][0].ToString();
             proFile.wells[wellIndex].VelModel.VmList = new List<VelModel>();
             for (int j = 1; j < dataTable.Rows.Count; j++)
             {
