@@ -26,8 +26,9 @@ namespace OBREREN.Tests
             Assert.Equal(42, simulated.Second);
             Assert.Equal(5, simulated.SN[0]);
             Assert.Equal(1, simulated.PM[0]);
-            Assert.Equal(simulated.SN.Count, simulated.PM.Count);
-            Assert.InRange(simulated.SN.Count, 12, 14);
+            // The standard channel is added in front when it was not drawn, so SN may be one longer than PM.
+            Assert.InRange(simulated.PM.Count, 12, 13);
+            Assert.InRange(simulated.SN.Count, simulated.PM.Count, simulated.PM.Count + 1);
             Assert.Equal(3, location.EventLocationBak(3).Second);
             Assert.Empty(location.EventLocationBak(3).SN);
         }

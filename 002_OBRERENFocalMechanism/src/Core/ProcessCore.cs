@@ -1,7 +1,9 @@
+using OBREREN.Common;
 using OBREREN.FocalMechanism.Model;
 using OBREREN.Models;
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -102,27 +104,10 @@ namespace OBREREN.FocalMechanism.Core
                     Console.WriteLine(1);
                 }
                 var comp = ComputeResult(r);
-                switch (comp.FocalType)
-                {
-                    case FocalMechanismType.DipSlip:
-                        type = "倾滑";
-                        result.dipSlipCount += 1;
-                        break;
-                    case FocalMechanismType.StrikeSlip:
-                        type = "走滑";
-                        result.strikeSlipCount += 1;
-                        break;
-                    case FocalMechanismType.Tensile:
-                        type = "张性";
-                        result.tensileCount += 1;
-                        break;
-                    // Unrecognised types are only counted: the continue skips both the output line
-                    // and the progress callback, so progress can stop short of the total.
-                    default:
-                        type = "无法识别";
-                        result.unknownCount += 1;
-                        continue;
-                }
+                // Unrecognised types are only counted: the continue skips both the output line
+                // and the progress callback, so progress can stop short of the total.
+                type = CountType(comp, result);
+                if (type == null) continue;
                 // Rows carry four fields (index, type text, numeric type, direction) while the
                 // header names three.
                 sw.WriteLine((i+1)  + "\t" + type + "\t" + (int)comp.FocalType + "\t" + comp.Direction); //输出数据
@@ -132,11 +117,48 @@ namespace OBREREN.FocalMechanism.Core
             sw.Dispose();
             return result;
         }
+        //导出到excel
         public BatchOutputResult BatchOutputForExcel(string path, string prefix, int start, int end, List<FMMap> maps)
         {
             BatchOutputResult result = new BatchOutputResult();
+            DataTable dt = new DataTable();
+            dt.Columns.Add("序号", typeof(int));
+            dt.Columns.Add("裂缝性质", typeof(string));
+            dt.Columns.Add("类型编号", typeof(int));
+            dt.Columns.Add("裂缝走向", typeof(double));
+            for (int i = start; i <= end; ++i)
+            {
+                var comp = ComputeResult(maps[i]);
+                // As in the text output, an unrecognised type is counted and writes no row.
+                string type = CountType(comp, result);
+                if (type == null) continue;
+                dt.Rows.Add(i + 1, type, (int)comp.FocalType, comp.Direction); //输出数据
+                if (OnShowProgress != null) OnShowProgress(i - start + 1, end - start + 1);//显示进度
+            }
+            ExcelHelper.DataTableToExcel(dt, path + "\\" + prefix + "震源机制数据.xlsx", "震源机制数据", true);
             return result;
+        }
 
+        /// <summary>
+        /// 按类型计数，返回类型名称；无法识别的类型只计数，返回null
+        /// </summary>
+        private static string CountType(ComputationResult comp, BatchOutputResult result)
+        {
+            switch (comp.FocalType)
+            {
+                case FocalMechanismType.DipSlip:
+                    result.dipSlipCount += 1;
+                    return "倾滑";
+                case FocalMechanismType.StrikeSlip:
+                    result.strikeSlipCount += 1;
+                    return "走滑";
+                case FocalMechanismType.Tensile:
+                    result.tensileCount += 1;
+                    return "张性";
+                default:
+                    result.unknownCount += 1;
+                    return null;
+            }
         }
     }
 }
