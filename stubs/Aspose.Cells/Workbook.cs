@@ -17,7 +17,7 @@ namespace Aspose.Cells
     public enum LoadFormat { Xlsx, Excel97To2003, CSV }
     public enum BorderType { TopBorder, LeftBorder, RightBorder, BottomBorder }
     public enum CellBorderType { None, Thin }
-    public enum TextAlignmentType { General, Left, Center, Right }
+    public enum TextAlignmentType { General, Center }
 
     public class LoadOptions
     {
@@ -118,9 +118,7 @@ namespace Aspose.Cells
             made.BorderLeft = Line(BorderType.LeftBorder);
             made.BorderRight = Line(BorderType.RightBorder);
             made.BorderBottom = Line(BorderType.BottomBorder);
-            made.Alignment = style.HorizontalAlignment == TextAlignmentType.Center ? HorizontalAlignment.Center
-                : style.HorizontalAlignment == TextAlignmentType.Left ? HorizontalAlignment.Left
-                : style.HorizontalAlignment == TextAlignmentType.Right ? HorizontalAlignment.Right : HorizontalAlignment.General;
+            made.Alignment = style.HorizontalAlignment == TextAlignmentType.Center ? HorizontalAlignment.Center : HorizontalAlignment.General;
             IFont font = book.CreateFont();
             if (style.Font.Name != null) font.FontName = style.Font.Name;
             if (style.Font.Size > 0) font.FontHeightInPoints = style.Font.Size;
