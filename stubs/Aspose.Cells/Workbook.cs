@@ -7,7 +7,6 @@ using System.Data;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text;
 using NPOI.HSSF.UserModel;
 using NPOI.SS.UserModel;
 using NPOI.XSSF.UserModel;
@@ -70,20 +69,11 @@ namespace Aspose.Cells
         }
 
         /// <summary>
-        /// Writes the format that the file's extension names: .xls, .csv (first sheet), else .xlsx.
+        /// Writes the format that the file's extension names: .xls, else .xlsx.
         /// </summary>
         public void Save(string file)
         {
-            LoadFormat format = FormatOf(file);
-            if (format == LoadFormat.CSV)
-            {
-                Cells cells = Worksheets[0].Cells;
-                var lines = Enumerable.Range(0, cells.MaxRow + 1).Select(r => string.Join(",",
-                    Enumerable.Range(0, cells.MaxColumn + 1).Select(c => cells.Text(r, c))));
-                File.WriteAllLines(file, lines);
-                return;
-            }
-            IWorkbook book = format == LoadFormat.Xlsx ? (IWorkbook)new XSSFWorkbook() : new HSSFWorkbook();
+            IWorkbook book = FormatOf(file) == LoadFormat.Excel97To2003 ? (IWorkbook)new HSSFWorkbook() : new XSSFWorkbook();
             var made = new Dictionary<Style, ICellStyle>();
             for (int s = 0; s < Worksheets.Count; s++)
             {

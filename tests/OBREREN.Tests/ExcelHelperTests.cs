@@ -1,4 +1,3 @@
-using System;
 using System.Data;
 using System.IO;
 using OBREREN.Common;
@@ -13,7 +12,7 @@ namespace OBREREN.Tests
         [InlineData(".xls")]
         public void TableWrittenAndAppendedReadsBack(string extension)
         {
-            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + extension);
+            string file = Path.Combine(TestFiles.NewFolder(), "table" + extension);
             var table = new DataTable();
             table.Columns.Add("ID", typeof(int));
             table.Columns.Add("Name", typeof(string));
