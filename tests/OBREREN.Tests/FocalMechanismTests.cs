@@ -81,6 +81,12 @@ namespace OBREREN.Tests
             Assert.Equal(new[] { "1" }, unknown.posStation);
             Assert.Empty(unknown.negStation);
             Assert.Equal(FocalMechanismType.Generalized, core.ComputeResult(Map("a,b", "c")).FocalType);
+
+            // A reused factory answers a second map as a new one does.
+            var reused = new CrossLineFactory(Grid());
+            reused.generateResult(Map("1,9", "3,7"));
+            Assert.Equal(new CrossLineFactory(Grid()).generateResult(Map("2,8", "4,6")).Direction, reused.generateResult(Map("2,8", "4,6")).Direction);
+            Assert.Null(new PolygonFactory(Grid()).generateResult(Map("x", "1,2")));
         }
 
         private static List<FMMap> Maps() => new List<FMMap> { Map("1,2,3", "7,8,9"), Map("1,9", "3,7"), Map("5", "1,2,3,4,6,7,8,9"), Map("1", "q"), Map("4,5,6", "1,2,3") };
@@ -95,7 +101,7 @@ namespace OBREREN.Tests
 
             BatchOutputResult result = core.BatchOutputForTxt(folder, "a", 0, 3, Maps());
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { result.dipSlipCount, result.strikeSlipCount, result.tensileCount, result.unknownCount });
-            Assert.Equal(new[] { 14, 24, 34 }, progress);
+            Assert.Equal(new[] { 14, 24, 34, 44 }, progress);
             string[] lines = File.ReadAllLines(Path.Combine(folder, "a震源机制数据.txt"));
             Assert.Equal(new[] { "序号\t裂缝性质\t裂缝走向", "1\t倾滑\t1\t90" }, lines.Take(2));
             Assert.Equal(4, lines.Length);
@@ -112,7 +118,7 @@ namespace OBREREN.Tests
 
             BatchOutputResult result = core.BatchOutputForExcel(folder, "b", 1, 4, Maps());
             Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { result.dipSlipCount, result.strikeSlipCount, result.tensileCount, result.unknownCount });
-            Assert.Equal(3, calls);
+            Assert.Equal(4, calls);
             var table = ExcelHelper.ExcelToDataTable(Path.Combine(folder, "b震源机制数据.xlsx"), true)[0];
             Assert.Equal(new[] { "序号", "裂缝性质", "类型编号", "裂缝走向" }, table.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName));
             Assert.Equal(3, table.Rows.Count);

@@ -47,6 +47,8 @@ namespace OBREREN.FocalMechanism.Core
         /// <returns></returns>
         private CrossLine computeCross(FMMap map)
         {
+            // Slots start empty for each map, so a reused factory keeps none of an earlier one.
+            cross = new CrossLine[90];
             for (int angle = 0; angle < 90; angle++)
             {
                 //测站在垂线方向上距离原点的距离

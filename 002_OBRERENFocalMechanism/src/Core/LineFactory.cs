@@ -59,6 +59,13 @@ namespace OBREREN.FocalMechanism.Core
             #endregion
             else
             {
+                // Each map starts from the constructor's values, so a reused factory keeps nothing
+                // of an earlier map.
+                firstAngle = -1;
+                lastAngle = -1;
+                distanceArray = new double?[180];
+                angle = -1;
+                maxDis = 0;
                 #region 根据两型测站分类情况，对180度方向线逐条处理，压哨正断
                 //线方向：0-179度，共180个方向。
                 //某方向上两型测站无法被一条线分开时，此方向的值保持为null。

@@ -22,12 +22,13 @@ namespace OBREREN.FocalMechanism.Core
         }
 
         /// <summary>
-        /// Accumulates into posAve/negAve without resetting them, so it must run only once per
-        /// instance; a second call adds to the previous sums. Average over stations not in the grid
-        /// are skipped; if none remain the division is 0/0 and the slot becomes NaN.
+        /// Fills posAve/negAve anew for each map. Average over stations not in the grid are
+        /// skipped; if none remain the division is 0/0 and the slot becomes NaN.
         /// </summary>
         public void initAve(FMMap map)
         {
+            posAve = new double[180];
+            negAve = new double[180];
             for (int i = 0; i < 180; i++)
             {
                 int num1 = 0;
@@ -110,14 +111,15 @@ namespace OBREREN.FocalMechanism.Core
                         num2 = Math.Max(num2, grid.distance[i, num3]);
                     }
                 }
-                // Strictly greater keeps the first angle on ties; if no gap exceeds zero, theta
-                // stays -1.
+                // Strictly greater keeps the first angle on ties; if no gap exceeds zero, or the
+                // point is not in the grid, theta stays -1 and no polygon is made.
                 if (num1 - num2 > val)
                 {
                     theta = i;
                     val = num1 - num2;
                 }
             }
+            if (theta == -1) return null;
             Polygon poly = new Polygon();
             poly.addPoint(grid.StationList[index]);
             poly.axis = new Line(theta, grid.distance[theta, index]);

@@ -104,13 +104,13 @@ namespace OBREREN.FocalMechanism.Core
                     Console.WriteLine(1);
                 }
                 var comp = ComputeResult(r);
-                // Unrecognised types are only counted: the continue skips both the output line
-                // and the progress callback, so progress can stop short of the total.
+                // Unrecognised types are only counted and write no line; progress is reported for
+                // every event.
                 type = CountType(comp, result);
-                if (type == null) continue;
                 // Rows carry four fields (index, type text, numeric type, direction) while the
                 // header names three.
-                sw.WriteLine((i+1)  + "\t" + type + "\t" + (int)comp.FocalType + "\t" + comp.Direction); //输出数据
+                if (type != null)
+                    sw.WriteLine((i+1)  + "\t" + type + "\t" + (int)comp.FocalType + "\t" + comp.Direction); //输出数据
                 if (OnShowProgress != null) OnShowProgress(i - start + 1, end - start + 1);//显示进度
             }
             sw.Close();
@@ -131,8 +131,8 @@ namespace OBREREN.FocalMechanism.Core
                 var comp = ComputeResult(maps[i]);
                 // As in the text output, an unrecognised type is counted and writes no row.
                 string type = CountType(comp, result);
-                if (type == null) continue;
-                dt.Rows.Add(i + 1, type, (int)comp.FocalType, comp.Direction); //输出数据
+                if (type != null)
+                    dt.Rows.Add(i + 1, type, (int)comp.FocalType, comp.Direction); //输出数据
                 if (OnShowProgress != null) OnShowProgress(i - start + 1, end - start + 1);//显示进度
             }
             ExcelHelper.DataTableToExcel(dt, path + "\\" + prefix + "震源机制数据.xlsx", "震源机制数据", true);

@@ -141,7 +141,8 @@ namespace OBREREN.FocalMechanism.Model
                 }
                 else
                 {
-                    if (isAbove(upperBound[idx - 1], upperBound[idx], p))
+                    // A point on the edge counts as inside, as one on a vertex does.
+                    if (!isBelow(upperBound[idx - 1], upperBound[idx], p))
                     {
                         return false;
                     }
@@ -165,7 +166,7 @@ namespace OBREREN.FocalMechanism.Model
                     }
                     else
                     {
-                        if (isBelow(lowerBound[idx - 1], lowerBound[idx], p))
+                        if (!isAbove(lowerBound[idx - 1], lowerBound[idx], p))
                         {
                             return false;
                         }
