@@ -42,9 +42,9 @@ namespace OBREREN.Services
                     }
                     break;
                 case ".pin":
-                    // The test is a case-sensitive search for "all" anywhere in the path,
-                    // including directory names.
-                    if (file.Contains("all"))//任务一涵盖所有事件一次性读取
+                    // The test is a case-sensitive search for "all" in the file name; directory
+                    // names are not searched.
+                    if (Path.GetFileName(file).Contains("all"))//任务一涵盖所有事件一次性读取
                     {
                         proj.wells[wellIndex].monitoringTasks[0].MmEventList = ReadAllEventData(file, proj);
                     }
