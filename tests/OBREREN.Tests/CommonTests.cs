@@ -26,9 +26,8 @@ namespace OBREREN.Tests
             Assert.Equal(42, simulated.Second);
             Assert.Equal(5, simulated.SN[0]);
             Assert.Equal(1, simulated.PM[0]);
-            // The standard channel is added in front when it was not drawn, so SN may be one longer than PM.
             Assert.InRange(simulated.PM.Count, 12, 13);
-            Assert.InRange(simulated.SN.Count, simulated.PM.Count, simulated.PM.Count + 1);
+            Assert.Equal(simulated.PM.Count, simulated.SN.Count);
             Assert.Equal(3, location.EventLocationBak(3).Second);
             Assert.Empty(location.EventLocationBak(3).SN);
         }
@@ -44,6 +43,9 @@ namespace OBREREN.Tests
             PointF offset = EventLocationVir.PointOff(0, 5, 2, 0);
             Assert.Equal(0, offset.X, 3);
             Assert.Equal(2, offset.Y, 3);
+            // On a rising line the offset still points from the line toward the point.
+            offset = EventLocationVir.PointOff(0, 5, 2, 1);
+            Assert.Equal(new[] { -1.414, 1.414 }, new[] { offset.X, offset.Y }.Select(v => Math.Round(v, 3)));
             PointF turned = new EventLocationVir().TranformPointf(new PointF(10, 0), 90);
             Assert.Equal(0, turned.X, 3);
             Assert.Equal(10, turned.Y, 3);
@@ -117,11 +119,17 @@ namespace OBREREN.Tests
             Assert.Equal("3\t2500\t900\t0\t0\t0\t0\t0\t0\t0\t0\t0\t1880", lines[1]);
 
             string pin = Path.Combine(folder, "e.pin");
-            File.WriteAllLines(pin, new[] { "10\t20\t-30\t12.5\t1\t2\t1.5\t2.5\t0\t-1.5\t5:1" });
-            MmEvent read = CommonFunc.ReadEventData(pin, 1, 2)[0];
+            File.WriteAllLines(pin, new[] { "10\t20\t-30\t12.5\t1\t2\t1.5\t2.5\t0\t-1.5\t5:1", "11\t21\t-31\t3\t1\t2\t1\t2\t0\t-1" });
+            MmEvent read = CommonFunc.ReadEventData(pin, 1, 2)[1];
             Assert.Equal(new[] { 1, 2, 12, 5 }, new[] { read.LayerID, read.MoniID, read.Second, read.Millisecond });
             Assert.Equal(-1.5f, read.ML);
             Assert.Equal(1, read.Phases["5"]);
+            read = CommonFunc.ReadEventData(pin)[0];
+            Assert.Equal(new[] { 1, 2, 12, 5 }, new[] { read.LayerID, read.MoniID, read.Second, read.Millisecond });
+            Assert.Equal(new[] { 1.5f, 2.5f, -1.5f }, new[] { read.HoriError, read.VertError, read.ML });
+            string pos = Path.Combine(folder, "e.pos");
+            File.WriteAllLines(pos, new[] { "X\tY\tZ\tT", "10\t20\t-30\t12.345" });
+            Assert.Equal(new[] { 12, 345 }, CommonFunc.ReadPosEventData(pos, 1, 2).Select(e => new[] { e.Second, e.Millisecond }).Single());
 
             Assert.Equal(7.48f, CommonFunc.GetZhenJi(62400), 3);
             Assert.Equal(new EventFileService().GetZhenJi(6240), CommonFunc.GetZhenJi(6240), 3);

@@ -52,9 +52,10 @@ namespace OBREREN.Tests
         public void PinWithLeadingFieldAndTimeFifth()
         {
             ProjectFile project = Project();
-            service.AddMmEvents(Write("old.pin", "1\t10.5\t20.5\t-30\t12.345\t5\t1.5\t2.5\t0.3\t3:1\t4:-1", "1\t11\t21\t-31\t14.5\t6\t1\t2\t0.2"), project, 0);
+            service.AddMmEvents(Write("old.pin", "2\t10.5\t20.5\t-30\t12.345\t5\t1.5\t2.5\t0.3\t3:1\t4:-1", "2\t11\t21\t-31\t14.5\t6\t1\t2\t0.2"), project, 0);
 
-            List<MmEvent> events = project.wells[0].monitoringTasks[0].MmEventList;
+            // The leading field is the task id.
+            List<MmEvent> events = project.wells[0].monitoringTasks[1].MmEventList;
             Assert.Equal(2, events.Count);
             Assert.Equal(new[] { 10.5, 20.5, -30 }, new[] { events[0].X, events[0].Y, events[0].Z });
             Assert.Equal(0.3f, events[0].RMS);
@@ -99,7 +100,7 @@ namespace OBREREN.Tests
         {
             var task = new MonitoringTask { LayerID = 1, MoniID = 2 };
             var first = new MmEvent { X = 10.04, Y = 20, Z = -30, Second = 12, Millisecond = 50, HoriError = 1.5f, VertError = 2.5f, RMS = 0.25f, Cnt = 7,
-                ML = -1.234f, EventTime = new DateTime(2024, 3, 15, 10, 0, 0), LocSta = 9, MLSta = 4 };
+                ML = -1.234f, Energy = 3, MainFrequency = 120.5f, StressDrop = 0.75f, EventTime = new DateTime(2024, 3, 15, 10, 0, 0), LocSta = 9, MLSta = 4 };
             first.SN.AddRange(new[] { 5, 7 });
             first.PM.AddRange(new[] { 1, -1 });
             task.MmEventList.Add(first);
@@ -118,7 +119,7 @@ namespace OBREREN.Tests
             EventFileService.TelvodorData2Excel(xlsx, task.MmEventList);
             var row = ExcelHelper.ExcelToDataTable(xlsx, true)[0].Rows[0];
             Assert.Equal("2024-03-15T10:00:12.050", row["发震时刻"]);
-            Assert.Equal(new[] { "10.04", "20", "-30", "-1.23" }, new[] { row["E"], row["N"], row["Z"], row["震级"] });
+            Assert.Equal(new[] { "10.04", "20", "-30", "-1.23", "3", "120.5", "0.75" }, new[] { row["E"], row["N"], row["Z"], row["震级"], row["能量"], row["主频"], row["应力降"] });
 
             string index = Path.Combine(folder, "out.index");
             EventFileService.TelvodorData2Index(index, "index", task.MmEventList);

@@ -20,18 +20,21 @@ namespace OBREREN.Tests
             table.Rows.Add(1, "A", 2000.5);
             table.Rows.Add(2, "B", 202403151430);
 
+            Assert.Equal(2, ExcelHelper.DataTableToExcel(table, file, "Sheet1", true));
             Assert.Equal(2, ExcelHelper.DataTableToExcel(table, file, "first", true));
             Assert.Equal(2, ExcelHelper.DataTableToExcel(table, file, "second", true, true));
             DataRow extra = table.NewRow();
             extra.ItemArray = new object[] { 3, "C", 7.25 };
             ExcelHelper.AddOneRowToExcel(extra, file, "first");
 
+            // An existing sheet with the default name keeps its data.
             var all = ExcelHelper.ExcelToDataTable(file, true);
-            Assert.Equal(new[] { "first", "second" }, all.ConvertAll(t => t.TableName));
-            Assert.Equal(3, all[0].Rows.Count);
-            Assert.Equal("202403151430", all[0].Rows[1]["Depth"]);
-            Assert.Equal("C", all[0].Rows[2]["Name"]);
-            Assert.Equal(2, all[1].Rows.Count);
+            Assert.Equal(new[] { "Sheet1", "first", "second" }, all.ConvertAll(t => t.TableName));
+            Assert.Equal(2, all[0].Rows.Count);
+            Assert.Equal(3, all[1].Rows.Count);
+            Assert.Equal("202403151430", all[1].Rows[1]["Depth"]);
+            Assert.Equal("C", all[1].Rows[2]["Name"]);
+            Assert.Equal(2, all[2].Rows.Count);
 
             DataTable one = ExcelHelper.ExcelToDataTable(file, "first", true);
             Assert.Equal(typeof(double), one.Columns["Depth"].DataType);

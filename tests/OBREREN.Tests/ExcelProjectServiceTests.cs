@@ -40,6 +40,8 @@ namespace OBREREN.Tests
             Assert.Equal(new DateTime(2024, 3, 15, 10, 0, 0), two.perforations[0].PerTime);
             Assert.Equal(new[] { 1750.0, 875.0 }, new[] { two.perforations[1].PerBottom.X, two.perforations[1].PerBottom.Y });
             Assert.Equal(-153.43, two.LayerAngle, 2);
+            Assert.Equal(new[] { 2700.0, 1350.0, 2000.0 }, new[] { well.layers[2].LayerMiddle.X, well.layers[2].LayerMiddle.Y, well.layers[2].LayerMiddle.Z });
+            Assert.Equal(26.57, well.layers[2].LayerAngle, 2);
         }
 
         [Fact]
@@ -47,8 +49,8 @@ namespace OBREREN.Tests
         {
             string folder = TestFiles.NewFolder();
             string file = Path.Combine(folder, "parts.xlsx");
-            TestFiles.Sheet(file, "工程信息", "客户ID\t工程名称\t地理位置\t构造位置\t监测类型\tX\tY\tZ\t经度\t纬度\t海拔\t坐标系\tA\tB\tC\t东\t南\t西\t北\t顶\t底",
-                "7\t工程\t四川\t川南\t注水\t1000\t2000\t300\t104.1\t30.6\t500\t西安80\t\t\t\t500\t-400\t-500\t600\t0\t3000");
+            TestFiles.Sheet(file, "工程信息", "ID\t客户ID\t工程名称\t地理位置\t构造位置\t监测类型\tX\tY\tZ\t经度\t纬度\t海拔\t坐标系\t东\t南\t西\t北\t顶\t底",
+                "3\t7\t工程\t四川\t川南\t注水\t1000\t2000\t300\t104.1\t30.6\t500\t西安80\t500\t-400\t-500\t600\t0\t3000");
             TestFiles.Sheet(file, "井斜数据", "ID\tMD\t井斜\t方位\tZ\t水平位移\tY\tX\t闭合距\t狗腿度",
                 "1\t0\t0\t0\t0\t0\t0\t0\t0\t0", "2\t1000.04\t10\t60\t1000\t111.8\t50\t100\t111.8\t1");
             TestFiles.Sheet(file, "速度模型", "井\t序号\t顶深\t底深\t速度", "W9\t\t\t\t", "\t1\t0\t1500\t2500");
@@ -59,7 +61,7 @@ namespace OBREREN.Tests
 
             var service = new ExcelProjectService();
             ProjectFile project = service.GetProjectFile(file);
-            Assert.Equal(7, project.CutomerID);
+            Assert.Equal(new[] { 3, 7 }, new[] { project.ID, project.CutomerID });
             Assert.Equal(MonitorType.注水, project.MoniType);
             Assert.Equal(CoordSystem.西安80, project.CoordSystem);
             Assert.Equal(-400, project.WorkArea.PosS);
@@ -79,9 +81,12 @@ namespace OBREREN.Tests
             Assert.Equal(2, well.layers[0].perforations.Count);
             Assert.Equal(2400, well.layers[0].LayerMiddle.MD);
 
-            var stations = service.ReadStations(ExcelHelper.ExcelToDataTable(TestFiles.ProjectWorkbook(folder), "台站方案_1", true));
+            string workbook = TestFiles.ProjectWorkbook(folder);
+            var stations = service.ReadStations(ExcelHelper.ExcelToDataTable(workbook, "台站方案_1", true));
             Assert.Equal(new[] { "1", "2", "3" }, stations.ConvertAll(s => s.Name));
-            Assert.Equal(30.7f, stations[2].Lat);
+            Assert.Equal(30.6789f, stations[2].Lat);
+            service.AddStations(workbook, well, "台站方案_1");
+            Assert.Equal(30.6789f, well.stations[2].Lat);
         }
 
         [Fact]

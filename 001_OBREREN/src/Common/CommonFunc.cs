@@ -283,9 +283,8 @@ namespace OBREREN.Common
                 }
                 ListDatas.Add(data);
             }
-            // OrderBy returns a new sequence and leaves the list itself unchanged, so the list
-            // keeps file order.
-            ListDatas.OrderBy(RLE => RLE.EventTime.Second).ThenBy(RLE => RLE.EventTime.Millisecond);
+            // The events come back in time order, by Second and then Millisecond.
+            ListDatas = ListDatas.OrderBy(RLE => RLE.Second).ThenBy(RLE => RLE.Millisecond).ToList();
             sr.Dispose();
             sr.Close();
             return ListDatas;
@@ -327,6 +326,13 @@ namespace OBREREN.Common
                     Second = times;
                     Millisecond = "0";
                 }
+                data.Second = int.Parse(Second);
+                data.Millisecond = int.Parse(Millisecond);
+                data.LayerID = int.Parse(datas[4]);
+                data.MoniID = int.Parse(datas[5]);
+                data.HoriError = float.Parse(datas[6]);
+                data.VertError = float.Parse(datas[7]);
+                data.ML = float.Parse(datas[9]);
                 int PhaseCount = datas.Length - 10;
                 for (int i = 0; i < PhaseCount; i++)
                 {
@@ -372,6 +378,8 @@ namespace OBREREN.Common
                     Second = times;
                     Millisecond = "0";
                 }
+                data.Second = int.Parse(Second);
+                data.Millisecond = int.Parse(Millisecond);
                 ListDatas.Add(data);
             }
             sr.Dispose();

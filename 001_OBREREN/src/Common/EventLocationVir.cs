@@ -269,9 +269,9 @@ namespace OBREREN.Common
         {
             // angle is a slope here, not degrees.
             float jiaodu = (float)(Math.Atan(angle) * 180 / Math.PI);
-            // Atan(Tan(...)) folds the perpendicular into -90..90 degrees, so its X part is never
-            // negative. The side sign alone decides which way the offset points.
-            float radLineA = (float)Math.Atan(Math.Tan((jiaodu + 90) * Math.PI / 180.0));//裂缝方向角度，弧
+            // The perpendicular points 90 degrees anticlockwise from the line, so it lies within
+            // 0..180 degrees; with the side sign it points from the line toward the point.
+            float radLineA = (float)((jiaodu + 90) * Math.PI / 180.0);//裂缝方向角度，弧
             PointF point1 = new PointF();
             // Two points on y = angle·x, with A to B running toward -x.
             point1.X = 1000;
@@ -311,6 +311,7 @@ namespace OBREREN.Common
             matrix.Rotate(angle);
             PointF[] pointfArray = new PointF[] { testPointf };
             matrix.TransformPoints(pointfArray);
+            matrix.Dispose();
             return pointfArray[0];
         }
 
@@ -398,8 +399,8 @@ namespace OBREREN.Common
 
         /// <summary>
         /// Every station Name and StandardChannelName must parse as an integer, or int.Parse
-        /// throws. Draws count distinct numbers from 1 to the highest station number; if count is
-        /// larger, fewer come back.
+        /// throws. Draws count distinct numbers from 1 to the highest station number, the reference
+        /// channel first; if count is larger, fewer come back.
         /// </summary>
         public int[] CreateSn(int count, StationScheme stationScheme)
         {
@@ -413,9 +414,11 @@ namespace OBREREN.Common
             }
             List<int> sn = Enumerable.Range(1, maxSn).OrderBy(s => Guid.NewGuid()).Take(count).ToList();
             sn.Sort();
-            // The reference channel is moved to the front, or added there when it was not drawn.
+            // The reference channel is moved to the front, or added there in place of the last
+            // number drawn when it was not drawn, so no more than count numbers come back.
             sn.Remove(int.Parse(stationScheme.StandardChannelName));
             sn.Insert(0, int.Parse(stationScheme.StandardChannelName));
+            if (sn.Count > count) sn.RemoveAt(sn.Count - 1);
             return sn.ToArray<int>();
         }
         /// <summary>

@@ -36,9 +36,9 @@ namespace OBREREN.Common
                 Worksheet sheet = null;
                 if (sheetName != null)
                 {
-                    // The default sheet and any old sheet with this name are removed, so the data
-                    // lands on a newly added sheet.
-                    book.Worksheets.RemoveAt("Sheet1");
+                    // A new workbook's default sheet and any old sheet with this name are removed,
+                    // so the data lands on a newly added sheet; an existing file keeps its other sheets.
+                    if (!File.Exists(fileName)) book.Worksheets.RemoveAt("Sheet1");
                     book.Worksheets.RemoveAt(sheetName);
                     sheet = book.Worksheets.Add(sheetName);
                 }
@@ -73,7 +73,7 @@ namespace OBREREN.Common
                 Worksheet sheet = null;
                 if (sheetName != null)
                 {
-                    book.Worksheets.RemoveAt("Sheet1");
+                    if (!File.Exists(fileName)) book.Worksheets.RemoveAt("Sheet1");
                     book.Worksheets.RemoveAt(sheetName);
                     sheet = book.Worksheets.Add(sheetName);
                 }

@@ -21,6 +21,10 @@ namespace OBREREN.Models
         /// </summary>
         public float ML, Energy, VF;
         /// <summary>
+        /// 主频、应力降
+        /// </summary>
+        public float MainFrequency, StressDrop;
+        /// <summary>
         /// 定位台站数、震级台站数
         /// </summary>
         public int LocSta, MLSta;

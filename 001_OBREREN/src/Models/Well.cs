@@ -3,8 +3,8 @@ using System.Collections.Generic;
 namespace OBREREN.Models
 {
     /// <summary>
-    /// Groups one well's info, velocity model, reservoir layers, monitoring tasks and fracture
-    /// nodes. Every list starts empty, not null.
+    /// Groups one well's info, velocity model, reservoir layers, monitoring tasks, stations and
+    /// fracture nodes. Every list starts empty, not null.
     /// </summary>
     public class Well
     {
@@ -32,6 +32,11 @@ namespace OBREREN.Models
         /// 监测任务
         /// </summary>
         public List<MonitoringTask> monitoringTasks = new List<MonitoringTask>();
+
+        /// <summary>
+        /// 台站
+        /// </summary>
+        public List<Station> stations = new List<Station>();
 
         /// <summary>
         /// 裂缝节点

@@ -29,9 +29,11 @@ namespace OBREREN.Services
                             if (!int.TryParse(fnArr[2], out int mi))
                                 return;
                             var layer = proj.wells[wellIndex].layers.Find(mil => mil.LayerID == li);
-                            // Find returns null when no task has this MoniID, and the assignment
-                            // below then throws NullReferenceException.
+                            // A file whose task the well does not have is ignored, like a name that
+                            // does not parse.
                             var moni = proj.wells[wellIndex].monitoringTasks.Find(mt => mt.MoniID == mi);
+                            if (moni == null)
+                                return;
                             moni.MmEventList = ReadPosEventData(file,li, mi);
                         }
                         else
@@ -78,15 +80,15 @@ namespace OBREREN.Services
             if (firstLine.Length == 0)
                 return;
             // When the fifth field contains '.', it is read as a time, so each line starts with
-            // one leading field before X, Y, Z. Otherwise X, Y, Z come first and the fifth and
-            // sixth fields of the first line hold the layer and task ids.
+            // one leading field, the task id, before X, Y, Z. Otherwise X, Y, Z come first and
+            // the fifth and sixth fields of the first line hold the layer and task ids.
             if (firstLine[4].Contains("."))//开头是时间
             {
                 int li = li = int.Parse(firstLine[0]);
                 int mi = int.Parse(firstLine[0]);
-                // The task must match both the MoniID and the LayerID, or moni is null and the
-                // next line throws.
-                var moni = projectFile.wells[wellIndex].monitoringTasks.Find(mil => mil.MoniID == mi && mil.LayerID == li);
+                // This layout holds no layer id, so the task is found by its MoniID alone; with no
+                // such task, moni is null and the next line throws.
+                var moni = projectFile.wells[wellIndex].monitoringTasks.Find(mil => mil.MoniID == mi);
                 // Any events already in the matched task are replaced, not merged.
                 moni.MmEventList = new List<MmEvent>();
                 for (int i = 0; i < pinArr.Length; i++)
@@ -436,8 +438,8 @@ namespace OBREREN.Services
                 dr["Z"] = Math.Round(me.Z, 2);
                 dr["震级"] = Math.Round(me.ML, 2);
                 dr["能量"] = Math.Round(me.Energy, 2);
-                dr["主频"] = Math.Round(me.Energy, 2);
-                dr["应力降"] = Math.Round(me.Energy, 2);
+                dr["主频"] = Math.Round(me.MainFrequency, 2);
+                dr["应力降"] = Math.Round(me.StressDrop, 2);
                 dt.Rows.Add(dr);
             }
             ExportExcelWithAspose(dt, fn);

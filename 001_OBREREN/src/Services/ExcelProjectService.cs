@@ -341,12 +341,12 @@ namespace OBREREN.Services
                 Station station = new Station();
                 station.ID = int.Parse(dataRow[0].ToString());
                 station.Name = dataRow[1].ToString();
-                // Lon and Lat are stored as float rounded to one decimal, the same as X/Y/Z.
+                // X/Y/Z are rounded to one decimal; Lon and Lat keep their decimals.
                 station.X = (float)Math.Round(float.Parse(dataRow[2].ToString()), 1);
                 station.Y = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1);
                 station.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1);
-                station.Lon = (float)Math.Round(float.Parse(dataRow[5].ToString()), 1);
-                station.Lat = (float)Math.Round(float.Parse(dataRow[6].ToString()), 1);
+                station.Lon = float.Parse(dataRow[5].ToString());
+                station.Lat = float.Parse(dataRow[6].ToString());
                 stations.Add(station);
             }
             return stations;
@@ -403,9 +403,8 @@ namespace OBREREN.Services
                         DateTime nTime = new DateTime(curveDate.Year, curveDate.Month, curveDate.Day, time.Hour, time.Minute, time.Second);
                         // Handles rollover past midnight: a time earlier than the last recorded
                         // one moves to the next day. Example: 23:59 then 00:01 gives the next
-                        // date. The check needs at least two stored times, so a wrap on the second
-                        // row is not caught.
-                        if (moniCurve.LstCurveTime.Count > 1)
+                        // date, from the second row on.
+                        if (moniCurve.LstCurveTime.Count > 0)
                         {
                             if (nTime.Ticks < moniCurve.LstCurveTime[moniCurve.LstCurveTime.Count - 1].Ticks)
                             {
@@ -498,10 +497,9 @@ namespace OBREREN.Services
                 // than the layer bottom MD; the point is placed between that station and the one
                 // before it.
                 int index1 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerBottom.MD);
-                // The upper bound skips the last station, and -1 means no station lies deeper than
-                // the target, so the coordinates stay unset. Index 0 is not excluded, so a target
-                // shallower than the first station reads wellPaths[-1].
-                if (index1 > -1 && index1 < proFile.wells[wellIndex].WellInfo.wellPaths.Count - 1)//-1表示没有找到,这个大于0条件不对
+                // -1 means no station lies deeper than the target and 0 that the target lies above
+                // the first station; in both cases the coordinates stay unset.
+                if (index1 > 0 && index1 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
                 {
                     //线性插值
                     double randsdeltaX1 = (proFile.wells[wellIndex].layers[i].LayerBottom.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index1].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD);
@@ -512,10 +510,9 @@ namespace OBREREN.Services
                     proFile.wells[wellIndex].layers[i].LayerBottom.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z) * randsdeltaX1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z, 1);
                 }
 
-                // Same interpolation for the layer top MD. The bounds and the index-0 case are as
-                // for the bottom.
+                // Same interpolation for the layer top MD, with the same bounds as for the bottom.
                 int index2 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerTop.MD);
-                if (index2 > -1 && index2 < proFile.wells[wellIndex].WellInfo.wellPaths.Count - 1)//-1表示没有找到,这个大于0条件不对
+                if (index2 > 0 && index2 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
                 {
                     double randsdeltaX2 = (proFile.wells[wellIndex].layers[i].LayerTop.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index2].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD);
                     proFile.wells[wellIndex].layers[i].LayerTop.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].X - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X) * randsdeltaX2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X, 1);
@@ -525,7 +522,7 @@ namespace OBREREN.Services
                 // Same interpolation for the layer middle. Its MD was set in AddLayers as the mean
                 // of top and bottom, so it must be filled in before this method runs.
                 int index3 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerMiddle.MD);
-                if (index3 > -1 && index3 < proFile.wells[wellIndex].WellInfo.wellPaths.Count - 1)//-1表示没有找到,这个大于0条件不对
+                if (index3 > 0 && index3 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
                 {
                     double randsdeltaX3 = (proFile.wells[wellIndex].layers[i].LayerMiddle.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index3].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD);
                     proFile.wells[wellIndex].layers[i].LayerMiddle.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].X - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X) * randsdeltaX3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X, 1);
@@ -540,7 +537,7 @@ namespace OBREREN.Services
                     // that station and the next one down.
                     int index4 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                         lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD);
-                    if (index4 > -1 && index4 < proFile.wells[wellIndex].WellInfo.wellPaths.Count - 1)//-1表示没有找到,这个大于0条件不对                   
+                    if (index4 > 0 && index4 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上                   
                     {
 
                         double randsdeltaX4 = (proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD -
@@ -558,7 +555,7 @@ namespace OBREREN.Services
                     }
                     int index5 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                         lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD);
-                    if (index5 > -1 && index5 < proFile.wells[wellIndex].WellInfo.wellPaths.Count - 1)//-1表示没有找到,这个大于0条件不对
+                    if (index5 > 0 && index5 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
                     {
                         double randsdeltaX5 = (proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD -
                             proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].MD) /
@@ -575,25 +572,25 @@ namespace OBREREN.Services
                     }
                 }
 
-                // Layer direction from one perforation: the interpolated bottom point is
-                // extrapolated against the following station, index+1, rather than the previous
-                // one. index is not checked here, so -1 or the last station index fails.
+                // Layer direction from one perforation: the interpolated bottom point is taken
+                // against the station below it, in the segment from the previous station, index-1.
+                // With no such segment, as for the other blocks, the direction stays unset.
                 if (lyr.perforations.Count == 1)
                 {
                     int index = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                             lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[0].PerBottom.MD);
+                    if (index < 1) continue;
                     PointF point1;
                     PointF point2;
-                    // Here the fraction is measured from station index+1 back toward station
-                    // index. The result is the same straight line the other blocks use, just with
-                    // the opposite anchor.
+                    // Here the fraction is measured from station index-1 toward station index,
+                    // the same straight line the other blocks use.
                     double randsdeltaX = (proFile.wells[wellIndex].layers[i].perforations[0].PerBottom.MD -
-                                    proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].MD) /
-                                    (proFile.wells[wellIndex].WellInfo.wellPaths[index].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].MD);
-                    double xPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].X - proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].X) * randsdeltaX
-                                    + proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].X, 1);
-                    double yPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].Y) * randsdeltaX
-                                    + proFile.wells[wellIndex].WellInfo.wellPaths[index + 1].Y, 1);
+                                    proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].MD) /
+                                    (proFile.wells[wellIndex].WellInfo.wellPaths[index].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].MD);
+                    double xPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].X - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].X) * randsdeltaX
+                                    + proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].X, 1);
+                    double yPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].Y) * randsdeltaX
+                                    + proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].Y, 1);
                     point1 = new PointF((float)xPos, (float)yPos);
                     // point2 is the trajectory station itself, so the angle follows the segment
                     // from the perforation bottom toward the deeper-found station.
@@ -632,35 +629,35 @@ namespace OBREREN.Services
             DataTable dataTable = ExcelHelper.ExcelToDataTable(file, "工程信息", true);
             DataRow dataRow = dataTable.Rows[0];
             ProjectFile proFile = new ProjectFile();
-
-            proFile.CutomerID = int.Parse(dataRow[0].ToString());
-            proFile.ProjectName = dataRow[1].ToString();
-            proFile.GeoPos = dataRow[2].ToString();
-            proFile.StruLoc = dataRow[3].ToString();
-            proFile.MoniType = (MonitorType)Enum.Parse(typeof(MonitorType), dataRow[4].ToString());//监测类型
+            // The sheet's columns are those that GetProjectFile(DataTable) reads.
+            proFile.ID = int.Parse(dataRow[0].ToString());
+            proFile.CutomerID = int.Parse(dataRow[1].ToString());
+            proFile.ProjectName = dataRow[2].ToString();
+            proFile.GeoPos = dataRow[3].ToString();
+            proFile.StruLoc = dataRow[4].ToString();
+            proFile.MoniType = (MonitorType)Enum.Parse(typeof(MonitorType), dataRow[5].ToString());//监测类型
             //监测基站坐标
-            proFile.BaseX = double.Parse(dataRow[5].ToString());
-            proFile.BaseY = double.Parse(dataRow[6].ToString());
-            proFile.BaseZ = double.Parse(dataRow[7].ToString());
+            proFile.BaseX = double.Parse(dataRow[6].ToString());
+            proFile.BaseY = double.Parse(dataRow[7].ToString());
+            proFile.BaseZ = double.Parse(dataRow[8].ToString());
             //监测基站坐标系统  
-            proFile.BaseLon = double.Parse(dataRow[8].ToString());
-            proFile.BaseLat = double.Parse(dataRow[9].ToString());
-            proFile.BaseAlt = double.Parse(dataRow[10].ToString());
-            proFile.CoordSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), dataRow[11].ToString());
+            proFile.BaseLon = double.Parse(dataRow[9].ToString());
+            proFile.BaseLat = double.Parse(dataRow[10].ToString());
+            proFile.BaseAlt = double.Parse(dataRow[11].ToString());
+            proFile.CoordSystem = (CoordSystem)Enum.Parse(typeof(CoordSystem), dataRow[12].ToString());
             //工区范围区域
-            proFile.WorkArea.PosE = float.Parse(dataRow[15].ToString());
-            proFile.WorkArea.PosS = float.Parse(dataRow[16].ToString());
-            proFile.WorkArea.PosW = float.Parse(dataRow[17].ToString());
-            proFile.WorkArea.PosN = float.Parse(dataRow[18].ToString());
-            proFile.WorkArea.PosTop = float.Parse(dataRow[19].ToString());
-            proFile.WorkArea.PosBottom = float.Parse(dataRow[20].ToString());
+            proFile.WorkArea.PosE = float.Parse(dataRow[13].ToString());
+            proFile.WorkArea.PosS = float.Parse(dataRow[14].ToString());
+            proFile.WorkArea.PosW = float.Parse(dataRow[15].ToString());
+            proFile.WorkArea.PosN = float.Parse(dataRow[16].ToString());
+            proFile.WorkArea.PosTop = float.Parse(dataRow[17].ToString());
+            proFile.WorkArea.PosBottom = float.Parse(dataRow[18].ToString());
 
             return proFile;
         }
 
         /// <summary>
-        /// Each parsed station is built and then discarded; it is not added to the well or
-        /// returned.
+        /// Adds each station of the sheet to the well's stations.
         /// </summary>
         public void AddStations(string file, Well well,string tableName)
         {
@@ -674,8 +671,9 @@ namespace OBREREN.Services
                 station.X = (float)Math.Round(float.Parse(dataRow[2].ToString()),1);
                 station.Y = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1);
                 station.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1);
-                station.Lon= (float)Math.Round(float.Parse(dataRow[5].ToString()), 1);
-                station.Lat= (float)Math.Round(float.Parse(dataRow[6].ToString()), 1);
+                station.Lon= float.Parse(dataRow[5].ToString());
+                station.Lat= float.Parse(dataRow[6].ToString());
+                well.stations.Add(station);
             }
 
         }
