@@ -499,7 +499,7 @@ namespace OBREREN.Services
                 int index1 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerBottom.MD);
                 // -1 means no station lies deeper than the target and 0 that the target lies above
                 // the first station; in both cases the coordinates stay unset.
-                if (index1 > 0 && index1 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
+                if (index1 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
                     //线性插值
                     double randsdeltaX1 = (proFile.wells[wellIndex].layers[i].LayerBottom.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index1].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD);
@@ -512,7 +512,7 @@ namespace OBREREN.Services
 
                 // Same interpolation for the layer top MD, with the same bounds as for the bottom.
                 int index2 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerTop.MD);
-                if (index2 > 0 && index2 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
+                if (index2 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
                     double randsdeltaX2 = (proFile.wells[wellIndex].layers[i].LayerTop.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index2].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD);
                     proFile.wells[wellIndex].layers[i].LayerTop.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].X - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X) * randsdeltaX2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X, 1);
@@ -522,7 +522,7 @@ namespace OBREREN.Services
                 // Same interpolation for the layer middle. Its MD was set in AddLayers as the mean
                 // of top and bottom, so it must be filled in before this method runs.
                 int index3 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerMiddle.MD);
-                if (index3 > 0 && index3 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
+                if (index3 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
                     double randsdeltaX3 = (proFile.wells[wellIndex].layers[i].LayerMiddle.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index3].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD);
                     proFile.wells[wellIndex].layers[i].LayerMiddle.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].X - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X) * randsdeltaX3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X, 1);
@@ -537,7 +537,7 @@ namespace OBREREN.Services
                     // that station and the next one down.
                     int index4 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                         lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD);
-                    if (index4 > 0 && index4 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上                   
+                    if (index4 > 0)//-1表示没有找到,0表示在第一个测点之上                   
                     {
 
                         double randsdeltaX4 = (proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD -
@@ -555,7 +555,7 @@ namespace OBREREN.Services
                     }
                     int index5 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                         lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD);
-                    if (index5 > 0 && index5 < proFile.wells[wellIndex].WellInfo.wellPaths.Count)//-1表示没有找到,0表示在第一个测点之上
+                    if (index5 > 0)//-1表示没有找到,0表示在第一个测点之上
                     {
                         double randsdeltaX5 = (proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD -
                             proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].MD) /
