@@ -33,8 +33,8 @@ namespace OBREREN.FocalMechanism.Core
                 result.graph = line;
                 // Reports the angle of the first line of the pair as the direction.
                 result.Direction = line.Lines[0].angle;
-                result.FocalType = FocalMechanismType.FMC_FAULT_TYPE_STRIKE_SLIP;
-                map.T = FocalMechanismType.FMC_FAULT_TYPE_STRIKE_SLIP;
+                result.FocalType = FocalMechanismType.strikeSlip;
+                map.T = FocalMechanismType.strikeSlip;
             }
 
             return result;

@@ -1,4 +1,5 @@
 using OBREREN.FocalMechanism.Model;
+using OBREREN.Models;
 using System;
 using System.Linq;
 
@@ -36,8 +37,8 @@ namespace OBREREN.FocalMechanism.Core
                 result.graph = line;
                 // Direction is the line angle turned by 90 degrees, kept within 0..179.
                 result.Direction = line.angle < 90 ? line.angle + 90 : line.angle - 90;
-                result.FocalType = OBREREN.Models.FocalMechanismType.FMC_FAULT_TYPE_DIP_SLIP;
-                map.T = OBREREN.Models.FocalMechanismType.FMC_FAULT_TYPE_DIP_SLIP;
+                result.FocalType = FocalMechanismType.dipSlip;
+                map.T = FocalMechanismType.dipSlip;
             }
 
             return result;

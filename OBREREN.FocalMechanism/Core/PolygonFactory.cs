@@ -75,8 +75,8 @@ namespace OBREREN.FocalMechanism.Core
                 result.graph = poly;
                 // Folds the axis angle into 0..179, e.g. 250 becomes 70.
                 result.Direction = poly.axis.angle<180? poly.axis.angle: poly.axis.angle-180;
-                result.FocalType = FocalMechanismType.Tensile;
-                map.T = FocalMechanismType.Tensile;
+                result.FocalType = FocalMechanismType.tensile;
+                map.T = FocalMechanismType.tensile;
             }
             return result;
         }

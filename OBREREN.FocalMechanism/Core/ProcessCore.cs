@@ -52,7 +52,7 @@ namespace OBREREN.FocalMechanism.Core
 
 
             // A fit needs both polarities; if either list is empty after filtering, the event is
-            // reported as Generalized with direction 0.
+            // reported as unknown with direction 0.
             if (!(map.posStation.Count == 0 || map.negStation.Count == 0))//正负极台站不等于零
             {
                 // Order matters: line, then crossing lines, then polygon; the first non-null
@@ -79,8 +79,8 @@ namespace OBREREN.FocalMechanism.Core
             var r = new ComputationResult();//创建对象
                                             
             r.Direction = 0;
-            r.FocalType = FocalMechanismType.Generalized;
-            map.T = FocalMechanismType.Generalized;
+            r.FocalType = FocalMechanismType.unknown;
+            map.T = FocalMechanismType.unknown;
             return r;
             
         }
@@ -146,13 +146,13 @@ namespace OBREREN.FocalMechanism.Core
         {
             switch (comp.FocalType)
             {
-                case FocalMechanismType.DipSlip:
+                case FocalMechanismType.dipSlip:
                     result.dipSlipCount += 1;
                     return "倾滑";
-                case FocalMechanismType.StrikeSlip:
+                case FocalMechanismType.strikeSlip:
                     result.strikeSlipCount += 1;
                     return "走滑";
-                case FocalMechanismType.Tensile:
+                case FocalMechanismType.tensile:
                     result.tensileCount += 1;
                     return "张性";
                 default:

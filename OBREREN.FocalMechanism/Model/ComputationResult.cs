@@ -12,7 +12,7 @@ namespace OBREREN.FocalMechanism.Model
         /// </summary>
         public ComputationResult()
         {
-            FocalType = FocalMechanismType.FMC_FAULT_TYPE_UNKNOWN;
+            FocalType = FocalMechanismType.unknown;
         }
         /// <summary>
         /// 图形显示

@@ -13,7 +13,7 @@ namespace OBREREN.FocalMechanism.Model
         {
             posStation = new List<string>();
             negStation = new List<string>();
-            T = FocalMechanismType.FMC_FAULT_TYPE_UNKNOWN;
+            T = FocalMechanismType.unknown;
         }
 
         public List<string> posStation { get; set; }

@@ -38,7 +38,7 @@ namespace OBREREN.Tests
         public void OneLineSplitGivesDipSlip()
         {
             ComputationResult result = new ProcessCore(Grid()).ComputeResult(Map("1,2,3", "7,8,9"));
-            Assert.Equal(FocalMechanismType.DipSlip, result.FocalType);
+            Assert.Equal(FocalMechanismType.dipSlip, result.FocalType);
             Assert.Equal(90, result.Direction);
             Assert.Equal(0, ((Line)result.graph).angle);
         }
@@ -63,24 +63,24 @@ namespace OBREREN.Tests
         {
             var core = new ProcessCore(Grid());
             ComputationResult cross = core.ComputeResult(Map("1,9", "3,7"));
-            Assert.Equal(FocalMechanismType.StrikeSlip, cross.FocalType);
+            Assert.Equal(FocalMechanismType.strikeSlip, cross.FocalType);
             Assert.IsType<CrossLine>(cross.graph);
 
             FMMap ring = Map("5", "1,2,3,4,6,7,8,9");
             ComputationResult tensile = core.ComputeResult(ring);
-            Assert.Equal(FocalMechanismType.Tensile, tensile.FocalType);
-            Assert.Equal(FocalMechanismType.Tensile, ring.T);
+            Assert.Equal(FocalMechanismType.tensile, tensile.FocalType);
+            Assert.Equal(FocalMechanismType.tensile, ring.T);
             ComputationResult band = core.ComputeResult(Map("1,5,9", "3,6,2,7,4,8"));
-            Assert.Equal(FocalMechanismType.Tensile, band.FocalType);
+            Assert.Equal(FocalMechanismType.tensile, band.FocalType);
             Assert.Equal(45, band.Direction);
 
             FMMap unknown = Map("1,x", "y");
             ComputationResult none = core.ComputeResult(unknown);
-            Assert.Equal(FocalMechanismType.Generalized, none.FocalType);
+            Assert.Equal(FocalMechanismType.unknown, none.FocalType);
             Assert.Equal(0, none.Direction);
             Assert.Equal(new[] { "1" }, unknown.posStation);
             Assert.Empty(unknown.negStation);
-            Assert.Equal(FocalMechanismType.Generalized, core.ComputeResult(Map("a,b", "c")).FocalType);
+            Assert.Equal(FocalMechanismType.unknown, core.ComputeResult(Map("a,b", "c")).FocalType);
 
             // A reused factory answers a second map as a new one does.
             var reused = new CrossLineFactory(Grid());
