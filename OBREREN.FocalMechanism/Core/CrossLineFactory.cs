@@ -103,7 +103,7 @@ namespace OBREREN.FocalMechanism.Core
             }
 
             int begin = -1;
-            int end = -1;
+            int longest = -1;
             int val = 0;
             // Scans 1..179 through cross[angle % 90] so that runs of valid angles can wrap past 89
             // back to 0.
@@ -118,13 +118,13 @@ namespace OBREREN.FocalMechanism.Core
                 {
                     if (begin != -1)
                     {
-                        int tend = angle - 1 - begin;
-                        if (tend > end)
+                        int runLength = angle - 1 - begin;
+                        if (runLength > longest)
                         {
                             // Keeps the midpoint of the longest run of valid angles. Example: a
                             // run from 80 to 99 gives val 89.
-                            val = begin + tend / 2;
-                            end = tend;
+                            val = begin + runLength / 2;
+                            longest = runLength;
                         }
                         begin = -1;
                     }

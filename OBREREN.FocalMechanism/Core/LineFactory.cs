@@ -72,53 +72,50 @@ namespace OBREREN.FocalMechanism.Core
                 //某方向上两型测站无法被一条线分开时，此方向的值保持为null。
                 for (int i = 0; i < 180; i++)
                 {
-                    // Despite the names, xf1_max and xf2_min are the largest and smallest
-                    // positive-group offsets, and xf2_max and xf1_min are the same for the
-                    // negative group.
-                    double xf1_max = Int32.MinValue;
-                    double xf2_min = Int32.MaxValue;
+                    double posMax = Int32.MinValue;
+                    double posMin = Int32.MaxValue;
 
                     for (int j = 0; j < map.posStation.Count; j++)
                     {
                         int idx = grid.StationList.ToList().FindIndex(fi => fi.Name == map.posStation[j]);
                         if (idx == -1) continue;
-                        xf1_max = Math.Max(xf1_max, grid.distance[i, idx]);
-                        xf2_min = Math.Min(xf2_min, grid.distance[i, idx]);
+                        posMax = Math.Max(posMax, grid.distance[i, idx]);
+                        posMin = Math.Min(posMin, grid.distance[i, idx]);
                     }
 
-                    double xf2_max = Int32.MinValue;
-                    double xf1_min = Int32.MaxValue;
+                    double negMax = Int32.MinValue;
+                    double negMin = Int32.MaxValue;
 
                     for (int j = 0; j < map.negStation.Count; j++)
                     {
                         int idx = grid.StationList.ToList().FindIndex(fi => fi.Name == map.negStation[j]);
                         if (idx == -1) continue;
-                        xf2_max = Math.Max(xf2_max, grid.distance[i, idx]);
-                        xf1_min = Math.Min(xf1_min, grid.distance[i, idx]);
+                        negMax = Math.Max(negMax, grid.distance[i, idx]);
+                        negMin = Math.Min(negMin, grid.distance[i, idx]);
                     }
 
                     // Positive group entirely below the negative group along this direction.
-                    if (xf1_max <= xf1_min)
+                    if (posMax <= negMin)
                     {
-                        if (xf1_min - xf1_max > maxDis)
+                        if (negMin - posMax > maxDis)
                         {
                             // maxDis starts at 0 and grows only on a strictly wider gap, so a
                             // zero-width split never sets angle.
-                            maxDis = xf1_min - xf1_max;
+                            maxDis = negMin - posMax;
                             angle = i;
                         }
                         // Stores the mid-gap offset. Example: max 2 and min 6 give 4.
-                        distanceArray[i] = (xf1_min - xf1_max) / 2 + xf1_max;
+                        distanceArray[i] = (negMin - posMax) / 2 + posMax;
                     }
                     // The reverse order; it overwrites the stored value when both orders hold.
-                    if (xf2_min >= xf2_max)
+                    if (posMin >= negMax)
                     {
-                        if (xf2_min - xf2_max > maxDis)
+                        if (posMin - negMax > maxDis)
                         {
-                            maxDis = xf2_min - xf2_max;
+                            maxDis = posMin - negMax;
                             angle = i;
                         }
-                        distanceArray[i] = (xf2_min - xf2_max) / 2 + xf2_max;
+                        distanceArray[i] = (posMin - negMax) / 2 + negMax;
                     }
                 }
                 #endregion

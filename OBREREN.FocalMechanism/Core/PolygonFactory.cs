@@ -31,24 +31,24 @@ namespace OBREREN.FocalMechanism.Core
             negAve = new double[180];
             for (int i = 0; i < 180; i++)
             {
-                int num1 = 0;
+                int posCount = 0;
                 for (int j = 0; j < map.posStation.Count; j++)
                 {
                     int index = grid.StationList.ToList().FindIndex(fi => fi.Name == map.posStation[j]);
                     if (index == -1) continue;
                     posAve[i] += grid.distance[i, index];
-                    ++num1;
+                    ++posCount;
                 }
-                posAve[i] /= num1;
-                int num2 = 0;
+                posAve[i] /= posCount;
+                int negCount = 0;
                 for (int j = 0; j < map.negStation.Count; j++)
                 {
                     int index = grid.StationList.ToList().FindIndex(fi => fi.Name == map.negStation[j]);
                     if (index == -1) continue;
                     negAve[i] += grid.distance[i, index];
-                    ++num2;
+                    ++negCount;
                 }
-                negAve[i] /= num2;
+                negAve[i] /= negCount;
             }
         }
         public ComputationResult generateResult(FMMap map)
@@ -94,29 +94,29 @@ namespace OBREREN.FocalMechanism.Core
             {
                 // Int32 extremes act as "no station on this side" sentinels, so a one-sided split
                 // gives a huge gap and is favoured.
-                double num1 = Int32.MaxValue;
-                double num2 = Int32.MinValue;
+                double nearestBeyond = Int32.MaxValue;
+                double farthestWithin = Int32.MinValue;
 
                 if (index == -1) break ;
                 for (int j = 0; j < stations.Count; j++)
                 {
-                    int num3 = grid.StationList.ToList().FindIndex(fi => fi.Name == stations[j]);
-                    if (num3 == -1) continue;
-                    if (grid.distance[i, num3] > grid.distance[i, index])
+                    int stationIndex = grid.StationList.ToList().FindIndex(fi => fi.Name == stations[j]);
+                    if (stationIndex == -1) continue;
+                    if (grid.distance[i, stationIndex] > grid.distance[i, index])
                     {
-                        num1 = Math.Min(num1, grid.distance[i, num3]);
+                        nearestBeyond = Math.Min(nearestBeyond, grid.distance[i, stationIndex]);
                     }
                     else
                     {
-                        num2 = Math.Max(num2, grid.distance[i, num3]);
+                        farthestWithin = Math.Max(farthestWithin, grid.distance[i, stationIndex]);
                     }
                 }
                 // Strictly greater keeps the first angle on ties; if no gap exceeds zero, or the
                 // point is not in the grid, theta stays -1 and no polygon is made.
-                if (num1 - num2 > val)
+                if (nearestBeyond - farthestWithin > val)
                 {
                     theta = i;
-                    val = num1 - num2;
+                    val = nearestBeyond - farthestWithin;
                 }
             }
             if (theta == -1) return null;
@@ -194,16 +194,16 @@ namespace OBREREN.FocalMechanism.Core
             double minVal = Int32.MaxValue;
             for (int i = 0; i < 180; i++)
             {
-                double similarty = 0;
+                double similarity = 0;
                 for(int j = 0;j<map.posStation.Count;j++)
                 {
                     int index = grid.StationList.ToList().FindIndex(fi => fi.Name == map.posStation[j]);
                     if (index == -1) continue;
-                    similarty += Math.Abs(posAve[i] - grid.distance[i, index]);
+                    similarity += Math.Abs(posAve[i] - grid.distance[i, index]);
                 }
-                if (similarty < minVal)
+                if (similarity < minVal)
                 {
-                    minVal = similarty;
+                    minVal = similarity;
                     theta = i;
                     val = posAve[i];
                 }
@@ -220,16 +220,16 @@ namespace OBREREN.FocalMechanism.Core
             double minVal = Int32.MaxValue;
             for (int i = 0; i < 180; i++)
             {
-                double similarty = 0;
+                double similarity = 0;
                 for (int j = 0; j < map.negStation.Count; j++)
                 {
                     int index = grid.StationList.ToList().FindIndex(fi => fi.Name == map.negStation[j]);
                     if (index == -1) continue;
-                    similarty += Math.Abs(negAve[i] -grid.distance[i,index]);
+                    similarity += Math.Abs(negAve[i] -grid.distance[i,index]);
                 }
-                if (similarty < minVal)
+                if (similarity < minVal)
                 {
-                    minVal = similarty;
+                    minVal = similarity;
                     theta = i;
                     val = negAve[i];
                 }

@@ -46,13 +46,13 @@ namespace OBREREN.FocalMechanism.Model
                 upperBound.Add(p);
                 // After an insert, points that now fall inside the chain are removed on both sides
                 // of the new point.
-                smoothUppderBound(upperBound, upperBound.Count - 1);
+                smoothUpperBound(upperBound, upperBound.Count - 1);
             }
             //要添加的p点，在上边界的最左边
             else if (idx == -1)
             {
                 upperBound.Insert(0, p);
-                smoothUppderBound(upperBound, 0);
+                smoothUpperBound(upperBound, 0);
             }
             //要添加的p点X值找到了相同值的点
             else if (p.X == upperBound[idx].X)
@@ -61,7 +61,7 @@ namespace OBREREN.FocalMechanism.Model
                 if (p.Y > upperBound[idx].Y)
                 {
                     upperBound[idx] = p;
-                    smoothUppderBound(upperBound, idx);
+                    smoothUpperBound(upperBound, idx);
                 }
             }
             //要添加的p点
@@ -71,7 +71,7 @@ namespace OBREREN.FocalMechanism.Model
                 if (isAbove(upperBound[idx - 1], upperBound[idx], p))
                 {
                     upperBound.Insert(idx, p);
-                    smoothUppderBound(upperBound, idx);
+                    smoothUpperBound(upperBound, idx);
                 }
             }
             #endregion
@@ -204,7 +204,7 @@ namespace OBREREN.FocalMechanism.Model
         /// </summary>
         /// <param name="l"></param>
         /// <param name="i"></param>
-        private void smoothUppderBound(List<FMStation> l, int i)
+        private void smoothUpperBound(List<FMStation> l, int i)
         {
             // The middle vertex is dropped while it lies on or below the chord between its
             // neighbours, which keeps the upper chain convex.
@@ -221,7 +221,7 @@ namespace OBREREN.FocalMechanism.Model
         }
 
         /// <summary>
-        /// Mirror of smoothUppderBound: vertices on or above the chord are dropped so the lower
+        /// Mirror of smoothUpperBound: vertices on or above the chord are dropped so the lower
         /// chain bends downward.
         /// </summary>
         private void smoothLowerBound(List<FMStation> l, int i)
