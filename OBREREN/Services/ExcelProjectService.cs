@@ -165,15 +165,15 @@ namespace OBREREN.Services
                 DataRow dataRow = dataTable.Rows[j];
                 WellPath wellPath = new WellPath();
                 wellPath.WellPathID = int.Parse(dataRow[0].ToString());
-                wellPath.MD = (float)Math.Round(float.Parse(dataRow[1].ToString()), 1); ;
-                wellPath.DeviationAngle = (float)Math.Round(float.Parse(dataRow[2].ToString()), 1); ;
-                wellPath.Azimuth = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1); ;
-                wellPath.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1); ;
-                wellPath.HoriDis = (float)Math.Round(float.Parse(dataRow[5].ToString()), 1); ;
-                wellPath.Y = (float)Math.Round(float.Parse(dataRow[6].ToString()), 1); ;
-                wellPath.X = (float)Math.Round(float.Parse(dataRow[7].ToString()), 1); ;
-                wellPath.Closure = (float)Math.Round(float.Parse(dataRow[8].ToString()), 1); ;
-                wellPath.DogLeg = (float)Math.Round(float.Parse(dataRow[9].ToString()), 1); ;
+                wellPath.MD = (float)Math.Round(float.Parse(dataRow[1].ToString()), 1);
+                wellPath.DeviationAngle = (float)Math.Round(float.Parse(dataRow[2].ToString()), 1);
+                wellPath.Azimuth = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1);
+                wellPath.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1);
+                wellPath.HoriDis = (float)Math.Round(float.Parse(dataRow[5].ToString()), 1);
+                wellPath.Y = (float)Math.Round(float.Parse(dataRow[6].ToString()), 1);
+                wellPath.X = (float)Math.Round(float.Parse(dataRow[7].ToString()), 1);
+                wellPath.Closure = (float)Math.Round(float.Parse(dataRow[8].ToString()), 1);
+                wellPath.DogLeg = (float)Math.Round(float.Parse(dataRow[9].ToString()), 1);
                 well.WellInfo.wellPaths.Add(wellPath);
             }
         }
@@ -211,10 +211,10 @@ namespace OBREREN.Services
                     // The middle MD is derived, not read, and FindLayerXY interpolates it.
                     // Example: bottom 2050, top 2000 gives 2025.
                     layer.LayerMiddle.MD = (layer.LayerBottom.MD + layer.LayerTop.MD) / 2;
-                    int j4 = 0;
+                    int perOffset = 0;
                     // A layer row with no perforation ID ends parsing, and that layer is not
                     // added.
-                    if (dataTable.Rows[j4 + i][6].ToString() == "")
+                    if (dataTable.Rows[perOffset + i][6].ToString() == "")
                     {
                         //该井的层位到底了
                         i = dataTable.Rows.Count;
@@ -223,7 +223,7 @@ namespace OBREREN.Services
                     Perforation perforation;
                     do
                     {
-                        DataRow perDataRow = dataTable.Rows[j4 + i];
+                        DataRow perDataRow = dataTable.Rows[perOffset + i];
                         //添加层位的射孔段
                         perforation = new Perforation();
                         perforation.PerID = int.Parse(perDataRow[6].ToString());
@@ -241,20 +241,20 @@ namespace OBREREN.Services
                             perforation.PerTime = DateTime.Parse(perDataRow[10].ToString());
                         }
                         layer.perforations.Add(perforation);
-                        j4++;
-                        if (j4 + i >= dataTable.Rows.Count)
+                        perOffset++;
+                        if (perOffset + i >= dataTable.Rows.Count)
                         {
                             break;
                         }
-                        else if (dataTable.Rows[j4 + i][6].ToString() == "")
+                        else if (dataTable.Rows[perOffset + i][6].ToString() == "")
                         {
                             i = dataTable.Rows.Count;
                             break;
                         }
 
-                    } while (int.Parse(dataTable.Rows[j4 + i][6].ToString()) > perforation.PerID);
+                    } while (int.Parse(dataTable.Rows[perOffset + i][6].ToString()) > perforation.PerID);
                     // Skips past every row consumed as a perforation of this layer.
-                    i = i + j4;
+                    i = i + perOffset;
                     well.layers.Add(layer);
                 }
                 else
@@ -446,26 +446,24 @@ namespace OBREREN.Services
         /// <summary>
         /// Builds the curve settings for each sheet, and the sheet name must be an integer. It
         /// replaces the task's moniCurve with the sheet's settings each time. A moniId with no matching
-        /// task makes soncellMonitor null and throws.
+        /// task makes monitoringTask null and throws.
         /// </summary>
         public void ReadFraCurveFromExcel(string file, FracCurveConfig fracCurveConfig, ProjectFile proj, int wellIndex, int layerId, int moniId)
         {
             List<DataTable> dataTables = ExcelHelper.ExcelToDataTable(file, true);
-            Layer soncellLayer = proj.wells[wellIndex].layers.Find(wl => wl.LayerID == layerId);
+            Layer layer = proj.wells[wellIndex].layers.Find(wl => wl.LayerID == layerId);
             for (int tableIndex = 0; tableIndex < dataTables.Count; tableIndex++)
             {
                 //取出层号作为曲线的Id
                 MoniCurve moniCurve = new MoniCurve();
                 moniCurve.MoniId = int.Parse(dataTables[tableIndex].TableName);
-                MonitoringTask soncellMonitor = proj.wells[wellIndex].monitoringTasks.Find(mt => mt.MoniID == moniId);
-                soncellMonitor.moniCurve = moniCurve;
+                MonitoringTask monitoringTask = proj.wells[wellIndex].monitoringTasks.Find(mt => mt.MoniID == moniId);
+                monitoringTask.moniCurve = moniCurve;
                 // The copies drop sub-second parts of the task times.
-                DateTime moniStarttime = new DateTime(soncellMonitor.StartTime.Year, soncellMonitor.StartTime.Month, soncellMonitor.StartTime.Day,
-                    soncellMonitor.StartTime.Hour, soncellMonitor.StartTime.Minute, soncellMonitor.StartTime.Second);
-                moniCurve.StartTime= new DateTime(soncellMonitor.StartTime.Year, soncellMonitor.StartTime.Month, soncellMonitor.StartTime.Day,
-                    soncellMonitor.StartTime.Hour, soncellMonitor.StartTime.Minute, soncellMonitor.StartTime.Second);
-                moniCurve.EndTime = new DateTime(soncellMonitor.EndTime.Year, soncellMonitor.EndTime.Month, soncellMonitor.EndTime.Day,
-                    soncellMonitor.EndTime.Hour, soncellMonitor.EndTime.Minute, soncellMonitor.EndTime.Second);
+                moniCurve.StartTime= new DateTime(monitoringTask.StartTime.Year, monitoringTask.StartTime.Month, monitoringTask.StartTime.Day,
+                    monitoringTask.StartTime.Hour, monitoringTask.StartTime.Minute, monitoringTask.StartTime.Second);
+                moniCurve.EndTime = new DateTime(monitoringTask.EndTime.Year, monitoringTask.EndTime.Month, monitoringTask.EndTime.Day,
+                    monitoringTask.EndTime.Hour, monitoringTask.EndTime.Minute, monitoringTask.EndTime.Second);
                 moniCurve.LstCurve = new List<FracCurve>();
                 moniCurve.TimeCol = fracCurveConfig.CurveTimeCol;
                 moniCurve.StartRowIndex = fracCurveConfig.CurveDataFstRow;
@@ -502,32 +500,32 @@ namespace OBREREN.Services
                 if (index1 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
                     //线性插值
-                    double randsdeltaX1 = (proFile.wells[wellIndex].layers[i].LayerBottom.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index1].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD);
+                    double fraction1 = (proFile.wells[wellIndex].layers[i].LayerBottom.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index1].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].MD);
                     // Each coordinate is prev + (next - prev) * fraction, rounded to one decimal.
                     // Example: X 200 to 240 at 0.25 gives 210.0.
-                    proFile.wells[wellIndex].layers[i].LayerBottom.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].X - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].X) * randsdeltaX1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].X, 1);
-                    proFile.wells[wellIndex].layers[i].LayerBottom.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Y) * randsdeltaX1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Y, 1);
-                    proFile.wells[wellIndex].layers[i].LayerBottom.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z) * randsdeltaX1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z, 1);
+                    proFile.wells[wellIndex].layers[i].LayerBottom.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].X - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].X) * fraction1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].X, 1);
+                    proFile.wells[wellIndex].layers[i].LayerBottom.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Y) * fraction1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Y, 1);
+                    proFile.wells[wellIndex].layers[i].LayerBottom.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index1].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z) * fraction1 + proFile.wells[wellIndex].WellInfo.wellPaths[index1 - 1].Z, 1);
                 }
 
                 // Same interpolation for the layer top MD, with the same bounds as for the bottom.
                 int index2 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerTop.MD);
                 if (index2 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
-                    double randsdeltaX2 = (proFile.wells[wellIndex].layers[i].LayerTop.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index2].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD);
-                    proFile.wells[wellIndex].layers[i].LayerTop.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].X - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X) * randsdeltaX2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X, 1);
-                    proFile.wells[wellIndex].layers[i].LayerTop.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Y) * randsdeltaX2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Y, 1);
-                    proFile.wells[wellIndex].layers[i].LayerTop.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Z) * randsdeltaX2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Z, 1);
+                    double fraction2 = (proFile.wells[wellIndex].layers[i].LayerTop.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index2].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].MD);
+                    proFile.wells[wellIndex].layers[i].LayerTop.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].X - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X) * fraction2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].X, 1);
+                    proFile.wells[wellIndex].layers[i].LayerTop.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Y) * fraction2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Y, 1);
+                    proFile.wells[wellIndex].layers[i].LayerTop.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index2].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Z) * fraction2 + proFile.wells[wellIndex].WellInfo.wellPaths[index2 - 1].Z, 1);
                 }
                 // Same interpolation for the layer middle. Its MD was set in AddLayers as the mean
                 // of top and bottom, so it must be filled in before this method runs.
                 int index3 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(lwp => lwp.MD > proFile.wells[wellIndex].layers[i].LayerMiddle.MD);
                 if (index3 > 0)//-1表示没有找到,0表示在第一个测点之上
                 {
-                    double randsdeltaX3 = (proFile.wells[wellIndex].layers[i].LayerMiddle.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index3].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD);
-                    proFile.wells[wellIndex].layers[i].LayerMiddle.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].X - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X) * randsdeltaX3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X, 1);
-                    proFile.wells[wellIndex].layers[i].LayerMiddle.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Y) * randsdeltaX3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Y, 1);
-                    proFile.wells[wellIndex].layers[i].LayerMiddle.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Z) * randsdeltaX3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Z, 1);
+                    double fraction3 = (proFile.wells[wellIndex].layers[i].LayerMiddle.MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD) / (proFile.wells[wellIndex].WellInfo.wellPaths[index3].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].MD);
+                    proFile.wells[wellIndex].layers[i].LayerMiddle.X = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].X - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X) * fraction3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].X, 1);
+                    proFile.wells[wellIndex].layers[i].LayerMiddle.Y = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Y) * fraction3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Y, 1);
+                    proFile.wells[wellIndex].layers[i].LayerMiddle.Z = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index3].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Z) * fraction3 + proFile.wells[wellIndex].WellInfo.wellPaths[index3 - 1].Z, 1);
                 }
 
                 for (int j = 0; j < proFile.wells[wellIndex].layers[i].perforations.Count; j++)
@@ -540,34 +538,34 @@ namespace OBREREN.Services
                     if (index4 > 0)//-1表示没有找到,0表示在第一个测点之上                   
                     {
 
-                        double randsdeltaX4 = (proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD -
+                        double fraction4 = (proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.MD -
                             proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].MD) /
                             (proFile.wells[wellIndex].WellInfo.wellPaths[index4].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].MD);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.X =
-                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].X - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].X) * randsdeltaX4
+                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].X - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].X) * fraction4
                             + proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].X, 1);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.Y =
-                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Y) * randsdeltaX4
+                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Y) * fraction4
                             + proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Y, 1);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerBottom.Z =
-                             Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Z) * randsdeltaX4
+                             Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index4].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Z) * fraction4
                              + proFile.wells[wellIndex].WellInfo.wellPaths[index4 - 1].Z, 1);
                     }
                     int index5 = proFile.wells[wellIndex].WellInfo.wellPaths.FindIndex(
                         lwp => lwp.MD > proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD);
                     if (index5 > 0)//-1表示没有找到,0表示在第一个测点之上
                     {
-                        double randsdeltaX5 = (proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD -
+                        double fraction5 = (proFile.wells[wellIndex].layers[i].perforations[j].PerTop.MD -
                             proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].MD) /
                             (proFile.wells[wellIndex].WellInfo.wellPaths[index5].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].MD);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerTop.X =
-                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].X - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].X) * randsdeltaX5
+                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].X - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].X) * fraction5
                             + proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].X, 1);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerTop.Y =
-                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Y) * randsdeltaX5
+                            Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Y) * fraction5
                             + proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Y, 1);
                         proFile.wells[wellIndex].layers[i].perforations[j].PerTop.Z =
-                             Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Z) * randsdeltaX5
+                             Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index5].Z - proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Z) * fraction5
                              + proFile.wells[wellIndex].WellInfo.wellPaths[index5 - 1].Z, 1);
                     }
                 }
@@ -584,12 +582,12 @@ namespace OBREREN.Services
                     PointF point2;
                     // Here the fraction is measured from station index-1 toward station index,
                     // the same straight line the other blocks use.
-                    double randsdeltaX = (proFile.wells[wellIndex].layers[i].perforations[0].PerBottom.MD -
+                    double fraction = (proFile.wells[wellIndex].layers[i].perforations[0].PerBottom.MD -
                                     proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].MD) /
                                     (proFile.wells[wellIndex].WellInfo.wellPaths[index].MD - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].MD);
-                    double xPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].X - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].X) * randsdeltaX
+                    double xPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].X - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].X) * fraction
                                     + proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].X, 1);
-                    double yPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].Y) * randsdeltaX
+                    double yPos = Math.Round((proFile.wells[wellIndex].WellInfo.wellPaths[index].Y - proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].Y) * fraction
                                     + proFile.wells[wellIndex].WellInfo.wellPaths[index - 1].Y, 1);
                     point1 = new PointF((float)xPos, (float)yPos);
                     // point2 is the trajectory station itself, so the angle follows the segment
@@ -717,15 +715,15 @@ namespace OBREREN.Services
                 DataRow dataRow = dataTable.Rows[j];
                 WellPath wellPath = new WellPath();
                 wellPath.WellPathID = int.Parse(dataRow[0].ToString());
-                wellPath.MD = (float)Math.Round(float.Parse(dataRow[1].ToString()), 1); ;
-                wellPath.DeviationAngle = (float)Math.Round(float.Parse(dataRow[2].ToString()),1); ;
-                wellPath.Azimuth = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1); ;
-                wellPath.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1); ;
-                wellPath.HoriDis = (float)Math.Round(float.Parse(dataRow[5].ToString()),1); ;
-                wellPath.Y = (float)Math.Round(float.Parse(dataRow[6].ToString()), 1); ;
-                wellPath.X = (float)Math.Round(float.Parse(dataRow[7].ToString()), 1); ;
-                wellPath.Closure = (float)Math.Round(float.Parse(dataRow[8].ToString()),1); ;
-                wellPath.DogLeg = (float)Math.Round(float.Parse(dataRow[9].ToString()), 1); ;
+                wellPath.MD = (float)Math.Round(float.Parse(dataRow[1].ToString()), 1);
+                wellPath.DeviationAngle = (float)Math.Round(float.Parse(dataRow[2].ToString()),1);
+                wellPath.Azimuth = (float)Math.Round(float.Parse(dataRow[3].ToString()), 1);
+                wellPath.Z = (float)Math.Round(float.Parse(dataRow[4].ToString()), 1);
+                wellPath.HoriDis = (float)Math.Round(float.Parse(dataRow[5].ToString()),1);
+                wellPath.Y = (float)Math.Round(float.Parse(dataRow[6].ToString()), 1);
+                wellPath.X = (float)Math.Round(float.Parse(dataRow[7].ToString()), 1);
+                wellPath.Closure = (float)Math.Round(float.Parse(dataRow[8].ToString()),1);
+                wellPath.DogLeg = (float)Math.Round(float.Parse(dataRow[9].ToString()), 1);
                 proFile.wells[wellIndex].WellInfo.wellPaths.Add(wellPath);
             }
         }
@@ -799,8 +797,8 @@ namespace OBREREN.Services
                     layer.BridgePos.MD = float.Parse(dataRow[4].ToString());
                     layer.PipePos.MD = float.Parse(dataRow[5].ToString());
                     layer.LayerMiddle.MD = (layer.LayerBottom.MD + layer.LayerTop.MD) / 2;
-                    int j4 = 0;
-                    if (dataTable.Rows[j4 + i][6].ToString() == "")
+                    int perOffset = 0;
+                    if (dataTable.Rows[perOffset + i][6].ToString() == "")
                     {
                         //这个代表该井的层位到底了
                         i = dataTable.Rows.Count;
@@ -809,13 +807,13 @@ namespace OBREREN.Services
                     Perforation perforation;
                     do
                     {
-                        DataRow perDataRow = dataTable.Rows[j4 + i];
+                        DataRow perDataRow = dataTable.Rows[perOffset + i];
                         //添加层位的射孔段
                         perforation = new Perforation();
                         perforation.PerID = int.Parse(perDataRow[6].ToString());
-                        perforation.PerTop.MD = (float)Math.Round((float.Parse(perDataRow[7].ToString())), 1);
-                        perforation.PerBottom.MD = (float)Math.Round((float.Parse(perDataRow[8].ToString())), 1);
-                        perforation.PerLength = (float)Math.Round((float.Parse(perDataRow[9].ToString())), 1);
+                        perforation.PerTop.MD = (float)Math.Round(float.Parse(perDataRow[7].ToString()), 1);
+                        perforation.PerBottom.MD = (float)Math.Round(float.Parse(perDataRow[8].ToString()), 1);
+                        perforation.PerLength = (float)Math.Round(float.Parse(perDataRow[9].ToString()), 1);
                         if (perDataRow[10].ToString() == "0"|| perDataRow[10].ToString() == "")
                         {
                             perforation.PerTime = new DateTime(2000, 1, 1);
@@ -828,19 +826,19 @@ namespace OBREREN.Services
                         // of PerTop unless that type overrides ToString.
                         Console.WriteLine(string.Format("perid:{0}\tperTop:{1}", perforation.PerID, perforation.PerTop));                   
                         layer.perforations.Add(perforation);
-                        j4++;
-                        if (j4 + i >= dataTable.Rows.Count)
+                        perOffset++;
+                        if (perOffset + i >= dataTable.Rows.Count)
                         {
                             break;
                         }
-                        else if (dataTable.Rows[j4 + i][6].ToString() == "")
+                        else if (dataTable.Rows[perOffset + i][6].ToString() == "")
                         {
                             i = dataTable.Rows.Count;
                             break;
                         }
 
-                    } while (int.Parse(dataTable.Rows[j4 + i][6].ToString()) > perforation.PerID);
-                    i = i + j4;
+                    } while (int.Parse(dataTable.Rows[perOffset + i][6].ToString()) > perforation.PerID);
+                    i = i + perOffset;
                     Console.WriteLine(string.Format("Layerid:{0}\tLayerTop:{1}", layer.LayerID, layer.LayerTop));
                     proFile.wells[wellIndex].layers.Add(layer);
                 }
