@@ -84,7 +84,6 @@ namespace OBREREN.Services
             // the fifth and sixth fields of the first line hold the layer and task ids.
             if (firstLine[4].Contains("."))//开头是时间
             {
-                int li = li = int.Parse(firstLine[0]);
                 int mi = int.Parse(firstLine[0]);
                 // This layout holds no layer id, so the task is found by its MoniID alone; with no
                 // such task, moni is null and the next line throws.
@@ -226,21 +225,21 @@ namespace OBREREN.Services
                 mme.Y = float.Parse(lineArr[1]);
                 mme.Z = float.Parse(lineArr[2]);
                 var timeStr = lineArr[3];
-                var tempStr = "";
-                var tempStr1 = "";
+                var secondStr = "";
+                var millisecondStr = "";
 
                 if (timeStr.Contains("."))
                 {
-                    tempStr = timeStr.Substring(0, timeStr.IndexOf('.'));
-                    tempStr1 = timeStr.Substring(timeStr.IndexOf('.') + 1, timeStr.Length - timeStr.IndexOf('.') - 1);
+                    secondStr = timeStr.Substring(0, timeStr.IndexOf('.'));
+                    millisecondStr = timeStr.Substring(timeStr.IndexOf('.') + 1, timeStr.Length - timeStr.IndexOf('.') - 1);
                 }
                 else
                 {
-                    tempStr = timeStr;
-                    tempStr1 = "0";
+                    secondStr = timeStr;
+                    millisecondStr = "0";
                 }
-                mme.Millisecond = int.Parse(tempStr1);
-                mme.Second = int.Parse(tempStr);
+                mme.Millisecond = int.Parse(millisecondStr);
+                mme.Second = int.Parse(secondStr);
                 int li = int.Parse(lineArr[4]);
                 int mi = int.Parse(lineArr[5]);
 
@@ -293,22 +292,22 @@ namespace OBREREN.Services
 
 
                 };
-                var temp3 = lineArr[3];
+                var timeStr = lineArr[3];
 
-                var tempStr3 = "";
-                var tempStr4 = "";
-                if (temp3.Contains("."))
+                var secondStr = "";
+                var millisecondStr = "";
+                if (timeStr.Contains("."))
                 {
-                    tempStr3 = temp3.Substring(0, temp3.IndexOf('.'));
-                    tempStr4 = temp3.Substring(temp3.IndexOf('.') + 1, temp3.Length - temp3.IndexOf('.') - 1);
+                    secondStr = timeStr.Substring(0, timeStr.IndexOf('.'));
+                    millisecondStr = timeStr.Substring(timeStr.IndexOf('.') + 1, timeStr.Length - timeStr.IndexOf('.') - 1);
                 }
                 else
                 {
-                    tempStr3 = temp3;
-                    tempStr4 = "0";
+                    secondStr = timeStr;
+                    millisecondStr = "0";
                 }
-                mme.Millisecond = int.Parse(tempStr4);
-                mme.Second = int.Parse(tempStr3);
+                mme.Millisecond = int.Parse(millisecondStr);
+                mme.Second = int.Parse(secondStr);
                 mmEvents.Add(mme);
             }
             reader.Dispose();
@@ -327,7 +326,7 @@ namespace OBREREN.Services
 
                 // The first space-separated field is skipped, and the next three are multiplied by
                 // 1000. A double space produces an empty field, and float.Parse throws on it.
-                MmEvent mme = new MmEvent { X = (float.Parse(lineArr[1])) * 1000, Y = (float.Parse(lineArr[2])) * 1000, Z = (float.Parse(lineArr[3])) * 1000 };
+                MmEvent mme = new MmEvent { X = float.Parse(lineArr[1]) * 1000, Y = float.Parse(lineArr[2]) * 1000, Z = float.Parse(lineArr[3]) * 1000 };
                 mmEvents.Add(mme);
             }
             reader.Dispose();
@@ -406,7 +405,7 @@ namespace OBREREN.Services
         {
             // For example, zj = 2 gives log10(14.4), about 1.158. Any zj at or below -7.6 makes
             // the argument zero or negative, which yields negative infinity or NaN.
-            return (float)Math.Log10((double)(11.4f + 1.5f * zj));
+            return (float)Math.Log10(11.4f + 1.5f * zj);
         }
 
         /// <summary>
@@ -444,7 +443,7 @@ namespace OBREREN.Services
             }
             ExportExcelWithAspose(dt, fn);
         }
-        public static bool ExportExcelWithAspose(System.Data.DataTable data, string filepath)
+        public static bool ExportExcelWithAspose(DataTable data, string filepath)
         {
             try
             {
@@ -459,12 +458,12 @@ namespace OBREREN.Services
                 Cells cells = sheet.Cells;//单元格 
 
                 //为标题设置样式     
-                Aspose.Cells.Style styleTitle = workbook.Styles[workbook.Styles.Add()];//新增样式 
-                styleTitle.Borders[Aspose.Cells.BorderType.TopBorder].LineStyle = Aspose.Cells.CellBorderType.Thin;//上细线 
-                styleTitle.Borders[Aspose.Cells.BorderType.LeftBorder].LineStyle = Aspose.Cells.CellBorderType.Thin;//左细线 
-                styleTitle.Borders[Aspose.Cells.BorderType.RightBorder].LineStyle = Aspose.Cells.CellBorderType.Thin;//右细线 
-                styleTitle.Borders[Aspose.Cells.BorderType.BottomBorder].LineStyle = Aspose.Cells.CellBorderType.Thin;//下细线 
-                styleTitle.HorizontalAlignment = Aspose.Cells.TextAlignmentType.Center;//文字居中 
+                Style styleTitle = workbook.Styles[workbook.Styles.Add()];//新增样式 
+                styleTitle.Borders[BorderType.TopBorder].LineStyle = CellBorderType.Thin;//上细线 
+                styleTitle.Borders[BorderType.LeftBorder].LineStyle = CellBorderType.Thin;//左细线 
+                styleTitle.Borders[BorderType.RightBorder].LineStyle = CellBorderType.Thin;//右细线 
+                styleTitle.Borders[BorderType.BottomBorder].LineStyle = CellBorderType.Thin;//下细线 
+                styleTitle.HorizontalAlignment = TextAlignmentType.Center;//文字居中 
                 styleTitle.Font.Name = "宋体";//文字字体 
                 styleTitle.Font.Size = 11;//文字大小 
 
@@ -522,7 +521,7 @@ namespace OBREREN.Services
                     // The literal "ML" precedes the magnitude value.
                     line += " ML " + Math.Round(mme.ML, 2).ToString();
                     line += " " + Math.Round(mme.RMS, 2).ToString();
-                    line += " " + mme.LocSta.ToString(); ;
+                    line += " " + mme.LocSta.ToString();
                     // A "B" is appended directly after the MLSta value.
                     line += " " + mme.MLSta.ToString() + "B";
                     sw.WriteLine(line);
