@@ -9,12 +9,12 @@ namespace OBREREN.Common
         /// Hue comes back in degrees from 0 to 359. S and V are scaled to 0 to 255 and truncated,
         /// so for example pure red (255,0,0) gives (0,255,255).
         /// </summary>
-        public static OBREREN.Common.ColorHSV RgbToHsv(OBREREN.Common.ColorRGB rgb)
+        public static ColorHSV RgbToHsv(ColorRGB rgb)
         {
             float min, max, delta, h, s, v;
-            float r = (float)rgb.R * 1f / 255f;
-            float g = (float)rgb.G * 1f / 255f;
-            float b = (float)rgb.B * 1f / 255f;
+            float r = rgb.R / 255f;
+            float g = rgb.G / 255f;
+            float b = rgb.B / 255f;
 
             min = Math.Min(r, g);
             min = Math.Min(min, b);
@@ -30,20 +30,20 @@ namespace OBREREN.Common
             }
             else if (max == r && g >= b)
             {
-                h = 60 * (g - b) * 1f / (max - min) + 0;
+                h = 60 * (g - b) / (max - min) + 0;
 
             }
             else if (max == r && g < b)
             {
-                h = 60 * (g - b) * 1f / (max - min) + 360;
+                h = 60 * (g - b) / (max - min) + 360;
             }
             else if (max == g)
             {
-                h = h = 60 * (b - r) * 1f / (max - min) + 120;
+                h = 60 * (b - r) / (max - min) + 120;
             }
             else if (max == b)
             {
-                h = h = 60 * (r - g) * 1f / (max - min) + 240;
+                h = 60 * (r - g) / (max - min) + 240;
             }
 
             // Black has max 0, and this branch keeps saturation from dividing by zero.
@@ -65,7 +65,7 @@ namespace OBREREN.Common
         /// to 359 keeps it in sector 5. If H is above 360 or below 0, no case matches and the
         /// colour comes out black.
         /// </summary>
-        public static OBREREN.Common.ColorRGB HsvToRgb(OBREREN.Common.ColorHSV hsv)
+        public static ColorRGB HsvToRgb(ColorHSV hsv)
         {
             if (hsv.H == 360) hsv.H = 359;
             float r = 0, g = 0, b = 0;
@@ -77,13 +77,13 @@ namespace OBREREN.Common
             }
             else
             {
-                float s = hsv.S * 1f / 255f;
-                float v = hsv.V * 1f / 255f;
-                int i = (int)(hsv.H * 1f / 60f);
+                float s = hsv.S / 255f;
+                float v = hsv.V / 255f;
+                int i = (int)(hsv.H / 60f);
 
                 int h = hsv.H;
                 // f is the position within the 60-degree sector, from 0 up to just under 1.
-                float f = h * 1f / 60f - i;
+                float f = h / 60f - i;
                 float p = v * (1 - s);
                 float q = v * (1 - f * s);
                 float t = v * (1 - (1 - f) * s);
@@ -123,7 +123,7 @@ namespace OBREREN.Common
                 while (b > 255) b -= 255;
                 while (b < 0) b += 255;
 
-                return new ColorRGB((int)r, (int)(g), (int)(b));
+                return new ColorRGB((int)r, (int)g, (int)b);
 
             }
 
@@ -132,12 +132,12 @@ namespace OBREREN.Common
         /// Same hue rule as RgbToHsv. Lightness is the midpoint of max and min, and S and L are
         /// scaled to 0 to 255.
         /// </summary>
-        public static OBREREN.Common.ColorHSL RgbToHsl(OBREREN.Common.ColorRGB rgb)
+        public static ColorHSL RgbToHsl(ColorRGB rgb)
         {
             float min, max, delta, h, s, v;
-            float r = (float)rgb.R * 1f / 255f;
-            float g = (float)rgb.G * 1f / 255f;
-            float b = (float)rgb.B * 1f / 255f;
+            float r = rgb.R / 255f;
+            float g = rgb.G / 255f;
+            float b = rgb.B / 255f;
 
             min = Math.Min(r, g);
             min = Math.Min(min, b);
@@ -151,20 +151,20 @@ namespace OBREREN.Common
             }
             else if (max == r && g >= b)
             {
-                h = 60 * (g - b) * 1 / (max - min) + 0;
+                h = 60 * (g - b) / (max - min) + 0;
 
             }
             else if (max == r && g < b)
             {
-                h = 60 * (g - b) * 1 / (max - min) + 360;
+                h = 60 * (g - b) / (max - min) + 360;
             }
             else if (max == g)
             {
-                h = (60 * (b - r) * 1) / (max - min) + 120;
+                h = 60 * (b - r) / (max - min) + 120;
             }
             else if (max == b)
             {
-                h = (60 * (r - g) * 1) / (max - min) + 240;
+                h = 60 * (r - g) / (max - min) + 240;
             }
 
             v = 0.5f * (max + min);
@@ -190,12 +190,12 @@ namespace OBREREN.Common
         /// Expects H in degrees and S, L in 0 to 255. Each channel samples the hue shifted by +1/3,
         /// 0 or -1/3 of a turn.
         /// </summary>
-        public static OBREREN.Common.ColorRGB HslToRgb(OBREREN.Common.ColorHSL hsl)
+        public static ColorRGB HslToRgb(ColorHSL hsl)
         {
 
             float r = 0, g = 0, b = 0;
-            float s = (float)hsl.S * 1f / 255f;
-            float l = (float)hsl.L * 1f / 255f;
+            float s = hsl.S / 255f;
+            float l = hsl.L / 255f;
             if (s == 0)
             {
                 r = l;
@@ -215,7 +215,7 @@ namespace OBREREN.Common
                 }
                 p = 2 * l - q;
                 float tr, tg, tb;
-                float h = (float)hsl.H * 1f / 360f;
+                float h = hsl.H / 360f;
                 tr = h + 1f / 3f;
                 // Wraps the shifted hue back into 0 to 1, which is the range HueToRgb expects.
                 if (tr < 0) tr++;

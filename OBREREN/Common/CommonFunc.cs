@@ -42,7 +42,7 @@ namespace OBREREN.Common
         /// </summary>
         public static void  OutputLayerAllInfo(ProjectFile projectFile,string fileName,int wellIndex)
         {
-            OBREREN.Models.Well well = projectFile.wells[wellIndex];
+            Well well = projectFile.wells[wellIndex];
             StreamWriter sw = new StreamWriter(fileName);
             sw.WriteLine("ID\t分段底界\t分段底界X\t分段底界Y\t分段底界Z\t分段顶界\t分段顶界X\t分段顶界Y\t分段顶界Z\t段中\t段中X\t段中Y\t段中Z\t");
             foreach (Layer layer in well.layers)
@@ -226,7 +226,7 @@ namespace OBREREN.Common
         {
             // ColorTranslator.ToHtml returns a known colour name, such as "Red", instead of
             // "#RRGGBB" when the RGB matches a named colour.
-            return System.Drawing.ColorTranslator.ToHtml(System.Drawing.Color.FromArgb(R, G, B));
+            return ColorTranslator.ToHtml(Color.FromArgb(R, G, B));
         }
         public static void ReadProFile(string fn)
         {

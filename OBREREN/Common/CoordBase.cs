@@ -1,5 +1,4 @@
 using System;
-using Aspose.Cells;
 namespace OBREREN.Common
 {
     public class CoordBase

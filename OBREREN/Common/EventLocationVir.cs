@@ -306,10 +306,9 @@ namespace OBREREN.Common
         public PointF TranformPointf(PointF point, float angle)
         {
             // Rotates about the origin.
-            PointF testPointf = new PointF(point.X, point.Y);
             Matrix matrix = new Matrix();
             matrix.Rotate(angle);
-            PointF[] pointfArray = new PointF[] { testPointf };
+            PointF[] pointfArray = new PointF[] { point };
             matrix.TransformPoints(pointfArray);
             matrix.Dispose();
             return pointfArray[0];
@@ -376,7 +375,7 @@ namespace OBREREN.Common
         /// <param name="p1">绕center顺时针或者逆时针的点</param>
         /// <param name="angle">顺时针或者逆时针的角度（弧度制）</param>
         /// <returns></returns>
-        private System.Drawing.PointF PointRotate(System.Drawing.PointF center, System.Drawing.PointF p1, double angle)
+        private PointF PointRotate(PointF center, PointF p1, double angle)
         {
             // With centre (0,0) and p1 = (x, 0) this gives (x·cos a, -x·sin a), a clockwise turn
             // in a y-up frame.

@@ -38,17 +38,17 @@ namespace OBREREN.Models
         /// </summary> 
         public double WellDirection { get => _wellDirection; set => _wellDirection = value; }
 
-        private OBREREN.Common.WellDistinction _wellDistinction;
+        private WellDistinction _wellDistinction;
         /// <summary>
         /// 水平/垂直井
         /// </summary>
-        public OBREREN.Common.WellDistinction WellDistinction { get => _wellDistinction; set => _wellDistinction = value; }
+        public WellDistinction WellDistinction { get => _wellDistinction; set => _wellDistinction = value; }
 
-        private OBREREN.Common.WellType _wellType;
+        private WellType _wellType;
         /// <summary>
         /// 观测井类型
         /// </summary>
-        public OBREREN.Common.WellType WellType { get => _wellType; set => _wellType = value; }
+        public WellType WellType { get => _wellType; set => _wellType = value; }
 
         /// <summary>
         /// 井路径
