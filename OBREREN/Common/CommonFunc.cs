@@ -21,16 +21,16 @@ namespace OBREREN.Common
         {
             int digit = 0;
 
-            int num2 = (int)Math.Ceiling(num);
-            if (num2 == 0)
+            int remaining = (int)Math.Ceiling(num);
+            if (remaining == 0)
             {
                 return digit;
             }
             else
             {
-                while (num2 != 0)
+                while (remaining != 0)
                 {
-                    num2 = num2 / 10;
+                    remaining = remaining / 10;
                     digit++;
                 }
             }
@@ -96,7 +96,7 @@ namespace OBREREN.Common
             Regex twoDotRegex = new Regex(@"[0-9]*[.][0-9]*[.][0-9]*");
 
             // Rejects text with two or more minus signs.
-            Regex twelveRegex = new Regex(@"[0-9]*[-][0-9]*[-][0-9]*");
+            Regex twoMinusRegex = new Regex(@"[0-9]*[-][0-9]*[-][0-9]*");
 
             string realNumberString = @"^([-]|[.]|[-.]|[0-9])[0-9]*[.]*[0-9]+$";
 
@@ -109,7 +109,7 @@ namespace OBREREN.Common
 
             && !twoDotRegex.IsMatch(strNumber)
 
-            && !twelveRegex.IsMatch(strNumber)
+            && !twoMinusRegex.IsMatch(strNumber)
 
             && numberRegex.IsMatch(strNumber);
         }
@@ -284,7 +284,7 @@ namespace OBREREN.Common
                 ListDatas.Add(data);
             }
             // The events come back in time order, by Second and then Millisecond.
-            ListDatas = ListDatas.OrderBy(RLE => RLE.Second).ThenBy(RLE => RLE.Millisecond).ToList();
+            ListDatas = ListDatas.OrderBy(e => e.Second).ThenBy(e => e.Millisecond).ToList();
             sr.Dispose();
             sr.Close();
             return ListDatas;

@@ -50,8 +50,6 @@ namespace OBREREN.Common
             mmEvent.errorCircularRadius = ran.Next(100) / 10.0f;
             mmEvent.errorH = ran.Next(100) / 10.0f;//误差半径和高差准备
 
-            DateTime curTime = DateTime.Now;
-
             bool isNotOk = true;
             int tryCount = 0;
             // Draws up to ten points and keeps the first one within width of the axis. If all ten
@@ -154,8 +152,6 @@ namespace OBREREN.Common
             MmEvent mmEvent = new MmEvent();
             mmEvent.errorCircularRadius = ran.Next(100) / 10.0f;
             mmEvent.errorH = ran.Next(100) / 10.0f;//误差半径和高差准备
-
-            DateTime curTime = DateTime.Now;
 
             bool isNotOk = true;
             int tryCount = 0;
@@ -391,8 +387,8 @@ namespace OBREREN.Common
         public static Random Crr()
         {
             byte[] temp = Guid.NewGuid().ToByteArray();
-            int chedId = BitConverter.ToInt32(temp, 0);
-            Random ran = new Random(chedId);
+            int seed = BitConverter.ToInt32(temp, 0);
+            Random ran = new Random(seed);
             return ran;
         }
 
