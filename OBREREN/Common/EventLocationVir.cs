@@ -108,11 +108,11 @@ namespace OBREREN.Common
             }
             // Offset of length errorCircularRadius, perpendicular to the line of slope LFFX.
             // Subtracting it pulls the point toward that line.
-            PointF p22 = PointOff(x, y, mmEvent.errorCircularRadius, LFFX);
+            PointF offset = PointOff(x, y, mmEvent.errorCircularRadius, LFFX);
 
 
-            mmEvent.X = x - p22.X;
-            mmEvent.Y = y - p22.Y;
+            mmEvent.X = x - offset.X;
+            mmEvent.Y = y - offset.Y;
             // Z runs from depth - depthOff/2 to depth + depthOff/2 - 0.1. The defaults give 982.0
             // to 1017.9.
             mmEvent.Z = depth - depthOff / 2 + ran.Next((int)depthOff * 10) / 10f;
@@ -199,11 +199,11 @@ namespace OBREREN.Common
             {
                 y += mmEvent.errorCircularRadius;
             }
-            PointF p22 = PointOff(x, y, mmEvent.errorCircularRadius, LFFX);
+            PointF offset = PointOff(x, y, mmEvent.errorCircularRadius, LFFX);
 
 
-            mmEvent.X = x - p22.X;
-            mmEvent.Y = y - p22.Y;
+            mmEvent.X = x - offset.X;
+            mmEvent.Y = y - offset.Y;
             mmEvent.Z = depth - depthOff / 2 + ran.Next((int)depthOff * 10) / 10f;
             mmEvent.Second = calTime;
             mmEvent.Millisecond = ran.Next(25, 975);//2000HZ，一秒500个点，进行时间校正
